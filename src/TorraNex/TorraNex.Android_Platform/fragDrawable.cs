@@ -1,0 +1,26 @@
+using Android.OS;
+using Android.Support.V4.App;
+using Android.Views;
+using Android.Widget;
+
+namespace TorraNex.Android_Platform
+{
+    public class fragDrawable : fragSpannable
+    {
+        public int DrawableID { get; set; }
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            CCommon.LogDebug(string.Format("fragDrawable:OnCreateView() DrawableID = {0}", DrawableID), false);
+            View theView = inflater.Inflate(Resource.Layout.fragment_image, container, false);
+            ImageView o = theView.FindViewById<ImageView>(Resource.Id.ivImageImage);
+            if (o != null)
+            {
+                o.SetImageResource(DrawableID);
+                o.Dispose();
+            }
+
+            ApplySpanningConfigurations(inflater.Context, theView);
+            return theView;
+        }
+    }
+}
