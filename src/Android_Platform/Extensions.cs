@@ -164,6 +164,46 @@ namespace TorraNex.Android_Platform
                 v.ImageAlpha = ImageAlpha;
             }
         }
+        public static ImageView CreateImageView(this Context Context, int Size, int ResourceID, int Padding)
+        {
+            return CHelper.CreateImageView(Context, Size, ResourceID, Padding);
+        }
+        public static ScrollView CreateScrollView(this Context Context, CHelper.enLayoutParm LayoutParmWidth, CHelper.enLayoutParm LayoutParmHeight)
+        {
+            return CHelper.CreateScrollView(Context, LayoutParmWidth, LayoutParmHeight);
+        }
+        public static LinearLayout CreateLayout(this Context Context, Orientation Orientation)
+        {
+            return CHelper.CreateLayout(Context, Orientation);
+        }
+        public static LinearLayout CreateLayoutViaInflater(this Context Context, int ResourceLayoutID)
+        {
+            return CHelper.CreateLayoutViaInflater(Context, ResourceLayoutID);
+        }
+        public static void SetLayoutParm(this View View, CHelper.enLayoutParm LayoutParmWidth, CHelper.enLayoutParm LayoutParmHeight)
+        {
+            CHelper.SetLayoutParm(View, LayoutParmWidth, LayoutParmHeight);
+        }
+        public static void SetLayoutParm(this View View, int Width, int Height, bool bCreateNew = false)
+        {
+            CHelper.SetLayoutParm(View, Width, Height, bCreateNew);
+        }
+        public static float PxToDp(this Context Context, float Pixels, enValueType ValueType)
+        {
+            return CHelper.PxToDp(Context, Pixels, ValueType);
+        }
+        public static float DpToPx(this Context Context, float DevicePixels, enValueType ValueType)
+        {
+            return CHelper.DpToPx(Context, DevicePixels, ValueType);
+        }
+        public static void SetBackgroundResource(this View View, int BackgroundResourceID, int Padding)
+        {
+            CHelper.SetBackgroundResource(View, BackgroundResourceID, Padding);
+        }
+        public static System.Collections.Generic.List<T> GetAllChildren<T>(this ViewGroup Parent, int MaxDepth) where T : View
+        {
+            return CHelper.GetAllChildren<T>(Parent, MaxDepth);
+        }
 
         public static Bitmap CreateBitmap(this LayerDrawable layerDrawable)
         {

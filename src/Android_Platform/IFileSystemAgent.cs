@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace TorraNex.Android_Platform
 {
-    public interface IFileSystemAgent
+    public interface IFileSystemAgent : TorraNex.IFileSystemAgent
     {
         string FileName { get; set; }
         string AppDirectory { get; }

@@ -137,7 +137,7 @@ namespace TorraNex {
 								cat = cat_values[rnd.Next(0, cat_values.Length)];
 							}
 						}
-						var gp = new CGameParameters(iGameSeed, d, size, size, cat, Gameboard: false, AutoValidate: false, MultipleCharacters: false);
+						var gp = new CGameParameters(iGameSeed, d, size, size, cat, false, false, false);
 						var ds = new CGameStaticstic(gp);
 						ds.FirstLockedImageID = this.getRandomImageID(rnd, gp);
 

@@ -32,5 +32,20 @@ namespace TorraNex
             if (!dic.ContainsKey(Key))
                 dic.Add(Key, Value);
         }
+
+        public static string FormatTimeSpanSS(this TimeSpan ts)
+        {
+            return CCommon.FormatTimeSpanSS(ts);
+        }
+
+        public static string FormatTimeSpanMMSS(this TimeSpan ts)
+        {
+            return CCommon.FormatTimeSpanMMSS(ts);
+        }
+
+        public static string FormatTimeSpanHHMMSS(this TimeSpan ts)
+        {
+            return CCommon.FormatTimeSpanHHMMSS(ts);
+        }
     }
 }

@@ -7,7 +7,6 @@ using Android.Graphics;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Android_Library;
 
 namespace TorraNex.Android_Platform
 {

@@ -227,7 +227,7 @@ namespace TorraNex.Android_Platform
 
             _llMaster.RemoveAllViews();
         }
-        public void Reset(CPos pos, bool ShowTutorial)
+        public void Reset(CPos pos, bool ShowTutorial = false)
         {
             _pos = pos;
             _bIsSelected = false;

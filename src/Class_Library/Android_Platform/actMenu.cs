@@ -48,7 +48,7 @@ namespace TorraNex.Android_Platform
          var cfg = new CConfiguration(fs);
          _IsSound = cfg.IsSound;
 
-         _sound = new CSound(this,null);
+         _sound = new CSound(this);
          _sound.PlayCompleted += _sound_PlayCompleted;
 
          _btnHowToPlay = FindViewById<VMenuButton>(Resource.Id.btnHowToPlay);

@@ -2045,7 +2045,7 @@ namespace TorraNex.Android_Platform
                     {
                         _iReadyCountdown = 3;
 
-                        _soundIntro = new CSound(this, null);
+                        _soundIntro = new CSound(this);
                         _soundIntro.PlayCompleted += _soundIntro_PlayCompleted;
                         _soundIntro.Play(CSound.enSound.Loading, false, true);
                     }

@@ -4,7 +4,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using TorraNex.Model;
 using System;
 
 namespace TorraNex.Android_Platform
@@ -55,7 +54,7 @@ namespace TorraNex.Android_Platform
 				//Width
 				iv.Visibility = ViewStates.Visible;
 				int iWidth = (int)Math.Ceiling(iHeight * 2.5f);
-				iv.SetSize(iWidth, iHeight, disposeMap: false);
+				iv.SetSize(iWidth, iHeight, bCreateNew: false);
 			}
 
 			using (ImageView iv = FindViewById<ImageView>(Resource.Id.btnCustomIcon))
@@ -77,9 +76,9 @@ namespace TorraNex.Android_Platform
 			int iButtonCount = 5;
 			if (oConfig.IsShowImages) { iButtonCount++; }
 			int iButtonSizePx = CCommon.Platform.CalculateUnitSizeToPX(dimensions, iButtonCount,
-				iMarginOfParentContainerPX: MARGIN_OF_PARENT_CONTAINER_PX,
-				iMarginBetweenEachUnitPX: MARGIN_BETWEEN_EACH_UNIT_PX,
-				emSide: enSide.Width, iFixedMargin: 0);
+				MarginOfParentContainerPX: MARGIN_OF_PARENT_CONTAINER_PX,
+				MarginBetweenEachUnitPX: MARGIN_BETWEEN_EACH_UNIT_PX,
+				ValueType: enSide.Width, Trim: 0);
 
 			using (ToggleButton btn = FindViewById<ToggleButton>(Resource.Id.btnImages))
 			{
@@ -497,7 +496,7 @@ namespace TorraNex.Android_Platform
 			hideLists();
 			addMessage(Resource.Layout.LayoutLoadingCircular);
 
-			_delay = new CDelay(this, iDelay: 0);
+			_delay = new CDelay(this, SleepInMilliseconds: 0);
 			_delay.Completed += _delay_Completed;
 			_delay.Start();
 		}//..delayShow();

@@ -4,7 +4,6 @@ using Android.Support.V4.App;
 using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
-using TorraNex.Model;
 using System;
 
 namespace TorraNex.Android_Platform

@@ -11,7 +11,7 @@ namespace TorraNex.Android_Platform
     {
         private int _iSleepInMilliseconds;
 
-        public CDelay(Activity Activity, int SleepInMilliseconds)
+        public CDelay(Activity Activity, int SleepInMilliseconds = 0)
             : base(Activity)
         {
             _iSleepInMilliseconds = SleepInMilliseconds;
@@ -28,7 +28,7 @@ namespace TorraNex.Android_Platform
             return null;
         }
 
-        public static void Sleep(int iSleepInMilliseconds)
+        public static void Sleep(int iSleepInMilliseconds = 100)
         {
             try
             {

@@ -23,6 +23,7 @@ namespace TorraNex.Android_Platform
 
         public int iPaddingPixels;
         public int iPaddingHeaderPixels;
+        public int iMediumImagePixels;
 
         public float fNormalImagePx;
         public float fNormalTextPx;
@@ -53,6 +54,7 @@ namespace TorraNex.Android_Platform
             fLargeImagePx = fNormalImagePx * IMAGE_LARGE_FACTOR;
             fSmallImagePx = fNormalImagePx * IMAGE_SMALL_FACTOR;
             fTinyImagePx = fNormalImagePx * IMAGE_TINY_FACTOR;
+            iMediumImagePixels = (int)Math.Round((double)fNormalImagePx);
 
             fExtraLargeText = fNormalTextPx * TEXT_EXTRA_LARGE_FACTOR;
             fLargeTextPx = fNormalTextPx * TEXT_LARGE_FACTOR;

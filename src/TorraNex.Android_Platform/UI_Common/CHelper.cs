@@ -4,7 +4,6 @@ using Android.Widget;
 using System.Collections.Generic;
 using Android.Views;
 using System.IO;
-using CustomRenderVisionSample_Android;
 using Android.Graphics.Drawables;
 using Android.Content;
 using Java.Lang;
@@ -259,7 +258,7 @@ namespace TorraNex.Android_Platform
 			return LinearLayout;
 		}
 
-		public static LinearLayout CreateLayout(Context Context, Orientation Orientation)
+		public static LinearLayout CreateLayout(Context Context, Orientation Orientation = Orientation.Vertical)
 		{
 			LinearLayout LinearLayout;
 
@@ -351,7 +350,7 @@ namespace TorraNex.Android_Platform
 			return (FrameLayout);
 		}
 
-		public static FrameLayout CreateFrameLayout(Context Context, enLayoutParm LayoutParmWidth, enLayoutParm LayoutParmHeight, int Padding)
+		public static FrameLayout CreateFrameLayout(Context Context, enLayoutParm LayoutParmWidth, enLayoutParm LayoutParmHeight, int Padding = 0)
 		{
 			FrameLayout FrameLayout = new FrameLayout(Context)
 			{

@@ -529,7 +529,7 @@ namespace TorraNex.Android_Platform
             CConfiguration cfg = new CConfiguration(fs);
             CAppStaticstic ap = new CAppStaticstic(new CFileSystem("as.bin", true));
 
-            _sound = new CSound(this, null);
+            _sound = new CSound(this);
 
             _IsAlwaysShowEntryErrorsDuringGame = gp.IsAlwaysShowErrors;
             _difficulty = gp.Difficulty;

@@ -191,7 +191,7 @@ namespace TorraNex
                                 string sMsg = "Unhandled DeltaType of {0}";
                                 var TypeString = D.DeltaType.ToString();
                                 sMsg = string.Format(sMsg, TypeString);
-                                CCommon.LogError(sMsg, IsToasted: false);
+                                CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
                     }
@@ -326,7 +326,7 @@ namespace TorraNex
                                 string sMsg = "Unhandled DeltaType of {0}";
                                 var TypeString = D.DeltaType.ToString();
                                 sMsg = string.Format(sMsg, TypeString);
-                                CCommon.LogError(sMsg, IsToasted: false);
+                                CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
                     }
@@ -438,7 +438,7 @@ namespace TorraNex
                                 string sMsg = "Unhandled DeltaType of {0}";
                                 var TypeString = D.DeltaType.ToString();
                                 sMsg = string.Format(sMsg, TypeString);
-                                CCommon.LogError(sMsg, IsToasted: false);
+                                CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
                     }
@@ -1217,7 +1217,7 @@ namespace TorraNex
             }
             else
             {
-                if (GameStatus == CGameStaticstic.enGameStatus.Playing)
+                if (GameStatus == CGameStaticstic.enGameStatus.Running)
                 {
                     if (this.AreAllImagesLocked())
                     {
@@ -1615,8 +1615,8 @@ namespace TorraNex
         }
         CPos findARandomLocation()
         {
-            CPos pos = new CPos((int)_rnd.Next(xmin: 0, xmax: XSize),
-                                (int)_rnd.Next(xmin: 0, xmax: YSize));
+            CPos pos = new CPos((int)_rnd.Next(0, XSize),
+                                (int)_rnd.Next(0, YSize));
             return pos;
         }
         int getImageIDAtLocation(CPos pos)
@@ -2107,8 +2107,8 @@ namespace TorraNex
         {
             switch (GameParameters.Difficulty)
             {
-                case CGameParameters.enDifficulty.Simple:
-                case CGameParameters.enDifficulty.Classic:
+                case CGameParameters.enDifficulty.Easy:
+                case CGameParameters.enDifficulty.Medium:
                     {
                         return;
                     }

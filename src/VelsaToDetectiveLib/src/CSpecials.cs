@@ -36,7 +36,8 @@ namespace TorraNex
             UnitTesting,
             EnableShowErrors,
             DisableShowErrors,
-            ForVideo
+            ForVideo,
+            ClearAllHistory
         }
 
         /// <summary>
@@ -66,6 +67,7 @@ namespace TorraNex
                 case enSpecial.AddOneRandomHardWin:
                 case enSpecial.AddOneRandomLudicrousWin:
                 case enSpecial.ForVideo:
+                case enSpecial.ClearAllHistory:
                     {
                         // CHistoryManager must generate perfect tests.
                         CHistoryManager chm = new CHistoryManager(new CFileSystem("gs.bin", true));

@@ -162,7 +162,7 @@ namespace TorraNex.Android_Platform
 			var display = WM.DefaultDisplay;
       display.GetMetrics(displayMetrics);
       SDisplayInfo di = GetDisplayInfo(displayMetrics);
-      di.Orentation = (display.Rotation == SurfaceOrientation.Rotation0 || display.Rotation == SurfaceOrientation.Rotation180) ? enOrentation.Portrait : enOrentation.Landscape;
+      di.Orentation = (display.Rotation == SurfaceOrientation.Rotation0 || display.Rotation == SurfaceOrientation.Rotation180) ? enOrentation.Vertical : enOrentation.Horizonal;
       return di;
     }
 

@@ -52,7 +52,7 @@ namespace TorraNex.Android_Platform
             _iOKButtonWidth = (int)System.Math.Round((double)_iOKButtonHeight * 2.0f);
         }
 
-        public CTutorial.enState ConfigureNextStep()
+        public enState ConfigureNextStep()
         {
             abortAllAnimations();
             switch (_iTutorialIndex)
@@ -64,10 +64,10 @@ namespace TorraNex.Android_Platform
                     beginScrollingAnimation();
                     break;
                 default:
-                    return CTutorial.enState.Finish;
+                    return enState.Finish;
             }
             _iTutorialIndex++;
-            return CTutorial.enState.Ready;
+            return enState.Ready;
         }
 
 

@@ -4,7 +4,6 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.Widget;
 using Android.Util;
-using Android_Library;
 
 // usage:
 // add     xmlns:app="http://schemas.android.com/apk/res-auto"       to AXML
