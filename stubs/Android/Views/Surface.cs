@@ -30,7 +30,8 @@ namespace Android.Views
             internal Format Format = Format.Opaque;
             internal bool Created;
             public void AddCallback(ISurfaceHolderCallback callback) => Callbacks.Add(callback);
-            public Canvas LockCanvas() => Created ? new Canvas() : null;
+            // A frame: the canvas comes after about 16 ms, as a surface waits for the display.
+            public Canvas LockCanvas() { if (!Created) return null; System.Threading.Thread.Sleep(16); return new Canvas(); }
             public void SetFormat(Format format) { Format = format; }
             public void UnlockCanvasAndPost(Canvas canvas) { }
         }

@@ -60,6 +60,7 @@ namespace Android.Views
         internal int BackgroundResource;
         internal bool Attached;
         internal bool Drawn;
+        private bool _layoutRequested = true;
 
         public View(Context context) { Context = context; }
         public View(Context context, IAttributeSet attrs) : this(context) { if (attrs is XmlAttributeSet a) Apply(a); }
@@ -137,7 +138,11 @@ namespace Android.Views
 
         public void Invalidate() { Drawn = false; if (Root.Attached) Device.RequestLayout(); }
 
-        public void RequestLayout() { Drawn = false; if (Root.Attached) Device.RequestLayout(); }
+        public void RequestLayout()
+        {
+            for (View v = this; v != null; v = v.Parent) { v.Drawn = false; v._layoutRequested = true; }
+            if (Root.Attached) Device.RequestLayout();
+        }
 
         public T FindViewById<T>(int id) where T : View => (T)Find(id);
         internal virtual View Find(int id) => Id == id ? this : null;
@@ -163,16 +168,14 @@ namespace Android.Views
 
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
 
-        // Gives the view its measured size; a changed size calls OnSizeChanged and LayoutChange.
+        // Gives the view its measured size: a changed size calls OnSizeChanged; a new size or a requested layout, LayoutChange.
         internal virtual void Place()
         {
             int ow = Width, oh = Height;
             Width = MeasuredWidth; Height = MeasuredHeight;
-            if (ow != Width || oh != Height)
-            {
-                OnSizeChanged(Width, Height, ow, oh);
-                LayoutChange?.Invoke(this, new LayoutChangeEventArgs());
-            }
+            if (ow != Width || oh != Height) OnSizeChanged(Width, Height, ow, oh);
+            if (ow != Width || oh != Height || _layoutRequested) LayoutChange?.Invoke(this, new LayoutChangeEventArgs());
+            _layoutRequested = false;
         }
 
         internal virtual void Draw(Canvas canvas)

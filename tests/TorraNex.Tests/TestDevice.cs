@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Android;
+using TorraNex.Android_Platform;
+using Xunit;
+
+namespace TorraNex.Tests
+{
+    /// <summary>Starts the game on the stand-in device as its user does, each time with a new empty HOME.</summary>
+    internal static class TestDevice
+    {
+        public static string NewHome()
+        {
+            return Path.Combine(Path.GetTempPath(), "torranex-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>Resets the device to a new HOME (or the given one) and starts the launcher activity.</summary>
+        public static string Start(string Home = null)
+        {
+            Home = Home ?? NewHome();
+            Device.Reset(Home);
+            Device.Launch(typeof(actMain).Assembly);
+            return Home;
+        }
+
+        /// <summary>Starts the game and presses Continue on the splash screen.</summary>
+        public static string StartAtMenu(string Home = null)
+        {
+            Home = Start(Home);
+            Assert.True(Device.Click("btnContinue"));
+            Assert.IsType<actMenu>(Device.Top);
+            return Home;
+        }
+
+        /// <summary>Lets time pass in small steps until the condition holds; fails after MaxMs.</summary>
+        public static void WaitFor(Func<bool> Condition, int MaxMs = 30000)
+        {
+            for (int i = 0; i < MaxMs / 250 && !Condition(); i++)
+                Device.RunFor(250);
+            Assert.True(Condition());
+        }
+    }
+}
