@@ -154,7 +154,7 @@ namespace TorraNex {
 
 						ds.NoOfStrikes = (int)rnd.Next(0, gp.MaxNumberOfStrikes + 1 + ptsExtra);
 
-						if (d == CGameParameters.enDifficulty.Easy) {
+						if (gp.Difficulty == CGameParameters.enDifficulty.Easy) {
 							ds.NoOfTotalChecks = 1;
 						} else {
 							ds.NoOfTotalChecks = (int)rnd.Next(1, gp.MaxNumberOfChecks + 1 + ptsExtra);

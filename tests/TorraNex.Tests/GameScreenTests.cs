@@ -47,6 +47,7 @@ namespace TorraNex.Tests
         {
             VCanidateButton cell = CHelper.GetAllChildren<VCanidateButton>(Device.Find("cVPuzzle_llChildren")).First(c => !eng.IsStartingImage(c.Pos));
             Assert.True(Device.Click(cell));
+            Device.RunFor(300);                                                     // the panel zooms open
             ImageView iv = CHelper.GetAllChildren<ImageView>(Device.Find("cVPuzzle_vPrune"))
                 .First(v => (int)v.Tag != eng.GetPlayImage(cell.Pos, true) && !eng.StartingImageIDs.Contains((int)v.Tag));
             return (cell.Pos, iv);
@@ -111,6 +112,8 @@ namespace TorraNex.Tests
             Assert.Equal(0, ((Android.Support.V4.View.ViewPager)Device.Find("viewPagerHelp")).CurrentItem);
             Device.Back();
             Assert.Equal(ViewStates.Invisible, Device.Find("llHelp").Visibility);
+            Device.RunFor(2200);                                                    // closing help runs the clock
+            Assert.Matches("^Strikes 0/3  00:0[1-3]$", bar<TextView>("tvStatus").Text);
 
             Assert.True(Device.Click(bar<Button>("btnBack")));
             Assert.Equal("Quit Game?", Device.DialogTitle);

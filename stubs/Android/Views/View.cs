@@ -129,7 +129,7 @@ namespace Android.Views
 
         public void StartAnimation(Animation animation)
         {
-            _animation?.Detach(this);
+            _animation?.Halt();                 // a replaced animation stops without ending
             _animation = animation;
             animation.Begin(this);
         }
