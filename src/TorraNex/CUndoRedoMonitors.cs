@@ -3,13 +3,13 @@ using System.Collections.Generic;
 namespace TorraNex
 {
     /// <summary>
-    /// Monitors an int matrix (a puzzle board); deltas are written into the same matrix.
+    /// Monitors a matrix (a puzzle board, the locks) as int values; deltas are written into the same matrix.
     /// </summary>
-    public class CMonitorPuzzle : IMonitorItem
+    public abstract class CMonitorMatrix<T> : IMonitorItem
     {
-        int[,] _matrix;
+        T[,] _matrix;
 
-        public CMonitorPuzzle(string Name, int[,] Matrix)
+        protected CMonitorMatrix(string Name, T[,] Matrix)
         {
             this.Name = Name;
             _matrix = Matrix;
@@ -18,11 +18,14 @@ namespace TorraNex
         public int Handle { get; set; }
         public string Name { get; private set; }
 
+        protected abstract int toValue(T Value);
+        protected abstract T fromValue(int Value);
+
         public void ApplyDeltas(List<IDelta> Deltas)
         {
             foreach (CDelta D in Deltas)
             {
-                _matrix[D.X, D.Y] = D.DeltaValue;
+                _matrix[D.X, D.Y] = fromValue(D.DeltaValue);
             }
         }
 
@@ -33,49 +36,25 @@ namespace TorraNex
             {
                 for (int y = 0; y < _matrix.GetLength(1); y++)
                 {
-                    lstStates.Add(new CState(x, y, 0, _matrix[x, y]));
+                    lstStates.Add(new CState(x, y, 0, toValue(_matrix[x, y])));
                 }
             }
             return lstStates;
         }
     }
 
-    /// <summary>
-    /// Monitors a bool matrix (the locks); deltas are written into the same matrix.
-    /// </summary>
-    public class CMonitorBoolMatrix : IMonitorItem
+    public class CMonitorPuzzle : CMonitorMatrix<int>
     {
-        bool[,] _matrix;
+        public CMonitorPuzzle(string Name, int[,] Matrix) : base(Name, Matrix) { }
+        protected override int toValue(int Value) { return Value; }
+        protected override int fromValue(int Value) { return Value; }
+    }
 
-        public CMonitorBoolMatrix(string Name, bool[,] Matrix)
-        {
-            this.Name = Name;
-            _matrix = Matrix;
-        }
-
-        public int Handle { get; set; }
-        public string Name { get; private set; }
-
-        public void ApplyDeltas(List<IDelta> Deltas)
-        {
-            foreach (CDelta D in Deltas)
-            {
-                _matrix[D.X, D.Y] = (D.DeltaValue == 1);
-            }
-        }
-
-        public List<IState> Save()
-        {
-            List<IState> lstStates = new List<IState>();
-            for (int x = 0; x < _matrix.GetLength(0); x++)
-            {
-                for (int y = 0; y < _matrix.GetLength(1); y++)
-                {
-                    lstStates.Add(new CState(x, y, 0, _matrix[x, y] ? 1 : 0));
-                }
-            }
-            return lstStates;
-        }
+    public class CMonitorBoolMatrix : CMonitorMatrix<bool>
+    {
+        public CMonitorBoolMatrix(string Name, bool[,] Matrix) : base(Name, Matrix) { }
+        protected override int toValue(bool Value) { return Value ? 1 : 0; }
+        protected override bool fromValue(int Value) { return Value == 1; }
     }
 
     /// <summary>
