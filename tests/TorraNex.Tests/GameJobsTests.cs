@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -28,11 +27,17 @@ namespace TorraNex.Tests
         static bool shown(string sIdName) => Device.Find(sIdName) is View v && v.Visibility == ViewStates.Visible;
 
         // menu New Game: waits out the loading screen and the shuffle until the game bar shows
-        static void newGame(bool bCloseTutorial = true)
+        static void newGame()
         {
             Assert.True(Device.Click("btnNewGame"));
+            waitForBoard();
+        }
+
+        // the board is there when the game bar shows; a tutorial on top is closed
+        static void waitForBoard()
+        {
             TestDevice.WaitFor(() => Device.Top is actGame && shown("vGameBar"), 60000);
-            for (int i = 0; i < 5 && bCloseTutorial && Device.Find("btnTutorialOK") is View ok; i++)
+            for (int i = 0; i < 5 && Device.Find("btnTutorialOK") is View ok; i++)
                 Device.Click(ok);
         }
 
@@ -89,6 +94,200 @@ namespace TorraNex.Tests
             Assert.False(shown("llHelp"));
             Device.RunFor(2200);
             Assert.NotEqual(sStatus, status);
+        }
+
+        [Fact]
+        public void TapsPruneRestoreAndLockCellsStrikeInEasyAndMarkAndMagnifyClues()
+        {
+            _home = TestDevice.StartAtMenu();
+            newGame();
+            CEngine e = eng;
+
+            // a starting cell takes no taps
+            Assert.True(Device.Click(cells.First(c => e.IsStartingImage(c.Pos))));
+            Assert.False(pruneOpen);
+
+            // tap opens the candidates; tapping a wrong one removes it, tapping it faded restores it
+            CPos a = firstOpen(e);
+            int iSolution = e.GetPlayImage(a, true);
+            int iWrong = e.GetCanidates(a).First(i => i != iSolution && !e.IsLocked(i));
+            Assert.True(Device.Click(thumb(cell(a), iWrong)));
+            Assert.DoesNotContain(iWrong, e.GetCanidates(a));
+            Assert.True(Device.Click(thumb(cell(a), iWrong)));
+            Assert.Contains(iWrong, e.GetCanidates(a));
+
+            // Easy: removing the right image is a strike and removes nothing
+            Assert.True(Device.Click(thumb(cell(a), iSolution)));
+            Assert.Contains(iSolution, e.GetCanidates(a));
+            Assert.StartsWith("Strikes 1/3", status);
+            Assert.True(Device.Click("cVPuzzle_btnClosePrune"));
+
+            // a long press on the right image locks it; the locked cell then takes no taps
+            Assert.True(Device.LongClick(thumb(cell(a), iSolution)));
+            Assert.True(e.IsLocked(a));
+            Assert.Equal(iSolution, e.GetPlayImage(a));
+            TestDevice.WaitFor(() => !pruneOpen, 2000);
+            Device.Click(cell(a));
+            Assert.False(pruneOpen);
+
+            // a cell left with one candidate locks by itself
+            CPos b = firstOpen(e);
+            while (!e.IsLocked(b))
+            {
+                int iRemove = e.GetCanidates(b).First(i => i != e.GetPlayImage(b, true));
+                Assert.True(Device.Click(thumb(cell(b), iRemove)));
+            }
+            Assert.Equal(e.GetPlayImage(b, true), e.GetPlayImage(b));
+
+            // a clue tap marks it used, a second unmarks it; the mark is an undo step
+            CRule rule = e.Rules[0];
+            Assert.True(Device.Click(rule.GetRuleLinearLayout()));
+            Assert.True(rule.IsPruned);
+            Assert.True(Device.Click(rule.GetRuleLinearLayout()));
+            Assert.False(rule.IsPruned);
+            Assert.True(Device.Click(bar<Button>("btnUndo")));
+            Assert.True(rule.IsPruned);
+
+            // magnify cycles the clue size and keeps it in cf.bin
+            int iStart = e.Config.RuleMagnify;
+            Assert.True(Device.Click("btnMagnify"));
+            Assert.NotEqual(iStart, e.Config.RuleMagnify);
+            Assert.Contains("RuleMagnify|" + e.Config.RuleMagnify, File.ReadAllText(Path.Combine(_home, "Documents", "cf.bin")));
+            for (int i = 0; i < 6 && e.Config.RuleMagnify != iStart; i++) Device.Click("btnMagnify");
+            Assert.Equal(iStart, e.Config.RuleMagnify);
+
+            Assert.False(shown("btnRestartGame"));                                   // Reset Board is not offered in Easy
+        }
+
+        // the achievements earned are shown after a few seconds; Continue brings the end-of-game buttons
+        static void continueToNavigation()
+        {
+            TestDevice.WaitFor(() => shown("btnContine"), 20000);
+            Assert.True(Device.Click("btnContine"));
+            Assert.True(shown("llEndGameNav"));
+        }
+
+        // long-presses the right image in every open cell (as the clues tell it)
+        static void solve(CEngine e)
+        {
+            for (CPos p = firstOpen(e); p != null; p = cells.Select(c => c.Pos).FirstOrDefault(c => !e.IsStartingImage(c) && !e.IsLocked(c)))
+                Assert.True(Device.LongClick(thumb(cell(p), e.GetPlayImage(p, true))));
+        }
+
+        static CGameParameters parameters => CNavigation.ActivityToGameParameters(Device.Activities.OfType<actGame>().Last());
+
+        [Fact]
+        public void LockingTheLastCellWinsShowsScoreRatingAndAchievementsSavesAndPlaysANewGame()
+        {
+            _home = TestDevice.StartAtMenu();
+            newGame();
+            CEngine e = eng;
+            int iSeed = parameters.GameSeed;
+
+            solve(e);
+
+            // Easy validates by itself; a check pressed while that runs is ignored (Easy hides the button)
+            Assert.Equal(CGameStaticstic.enGameStatus.EndedExceptionalScore, e.GameStatus);
+            bar<Button>("btnCheck").PerformClick();
+            Assert.Equal(0, e.GameStaticstic.NoOfTotalChecks);
+
+            TestDevice.WaitFor(() => shown("tvStatus2"), 10000);
+            Assert.Equal("Total Score: " + e.GameStaticstic.ScoreTotal, ((TextView)Device.Find("tvStatus2")).Text);
+            Assert.True(e.GameStaticstic.ScoreTotal > 0);
+            Assert.True(shown("vError1"));
+            continueToNavigation();
+            string sDocs = Path.Combine(_home, "Documents");
+            Assert.Contains("HistMan.C|1", File.ReadAllText(Path.Combine(sDocs, "gs.bin")));
+            Assert.True(File.Exists(Path.Combine(sDocs, "as.bin")));
+            Assert.Contains("IsResume|False", File.ReadAllText(Path.Combine(sDocs, "lg.bin")));
+
+            // Play New Game: another puzzle; a second win in a row is a sticky achievement kept in ac.bin; Quit: the menu
+            Assert.True(Device.Click("btnPlayNewGame"));
+            Assert.IsType<actGame>(Device.Top);
+            Assert.NotEqual(iSeed, parameters.GameSeed);
+            waitForBoard();
+            solve(eng);
+            continueToNavigation();
+            Assert.Contains("w2iar|True", File.ReadAllText(Path.Combine(sDocs, "ac.bin")));
+            Assert.True(Device.Click("btnQuit"));
+            Assert.IsType<actMenu>(Device.Top);
+        }
+
+        [Fact]
+        public void ThreeStrikesEndTheGameWithTheStrikeOutScreenAndReplayPlaysItAgain()
+        {
+            _home = TestDevice.StartAtMenu();
+            newGame();
+            CEngine e = eng;
+            int iSeed = parameters.GameSeed;
+            CPos a = firstOpen(e);
+            int iWrong = e.GetCanidates(a).First(i => i != e.GetPlayImage(a, true));
+
+            for (int i = 0; i < 3; i++)
+            {
+                TestDevice.WaitFor(() => !shown("llNoticeParent"), 5000);
+                Assert.True(Device.LongClick(thumb(cell(a), iWrong)));
+                if (i < 2) Assert.True(Device.Click("cVPuzzle_btnClosePrune"));
+            }
+
+            Assert.Equal(CGameStaticstic.enGameStatus.EndedStrikeOut, e.GameStatus);
+            Assert.True(shown("imgEndOfGameStrikeOut"));
+            Assert.True(shown("vStrikes"));
+            Assert.False(shown("tvStatus2"));
+            continueToNavigation();
+
+            Assert.True(Device.Click("btnReplayGame"));
+            Assert.IsType<actGame>(Device.Top);
+            Assert.Equal(iSeed, parameters.GameSeed);
+        }
+
+        static string board(CEngine e) => string.Join(";", cells.Select(c => string.Join(",", e.GetCanidates(c.Pos)) + (e.IsLocked(c.Pos) ? "L" : "")));
+
+        [Fact]
+        public void QuitKeepsTheGameAndNewGameOffersToResumeIt()
+        {
+            _home = TestDevice.StartAtMenu();
+            newGame();
+            CEngine e = eng;
+            int iSeed = e.GameParameters.GameSeed;
+            CPos a = firstOpen(e);
+            Assert.True(Device.Click(thumb(cell(a), e.GetCanidates(a).First(i => i != e.GetPlayImage(a, true)))));
+            Assert.True(Device.LongClick(thumb(cell(a), e.GetCanidates(a).First(i => i != e.GetPlayImage(a, true)))));   // strike
+            Assert.True(Device.Click("cVPuzzle_btnClosePrune"));
+            Assert.True(Device.LongClick(thumb(cell(a), e.GetPlayImage(a, true))));
+            string sBoard = board(e);
+
+            // back asks; No plays on, Yes leaves to the menu and keeps the game in lg.bin
+            Device.Back();
+            Assert.Equal("Quit Game?", Device.DialogTitle);
+            Assert.True(Device.PressDialog("negative"));
+            Assert.IsType<actGame>(Device.Top);
+            Device.Back();
+            Assert.True(Device.PressDialog("positive"));
+            Assert.IsType<actMenu>(Device.Top);
+            Assert.Contains("IsResume|True", File.ReadAllText(Path.Combine(_home, "Documents", "lg.bin")));
+
+            // Resume Game? Yes: the same board, strikes and undo history
+            Assert.True(Device.Click("btnNewGame"));
+            Assert.Equal("Resume Game?", Device.DialogTitle);
+            Assert.True(Device.PressDialog("positive"));
+            waitForBoard();
+            e = eng;
+            Assert.Equal(iSeed, e.GameParameters.GameSeed);
+            Assert.Equal(sBoard, board(e));
+            Assert.StartsWith("Strikes 1/3", status);
+            Assert.True(Device.Click(bar<Button>("btnUndo")));
+            Assert.False(e.IsLocked(a));
+
+            // Resume Game? No: a new game
+            Device.Back();
+            Assert.True(Device.PressDialog("positive"));
+            Assert.True(Device.Click("btnNewGame"));
+            Assert.True(Device.PressDialog("negative"));
+            Assert.IsType<actGame>(Device.Top);
+            TestDevice.WaitFor(() => eng.GameStaticstic != null, 10000);
+            Assert.NotEqual(iSeed, eng.GameParameters.GameSeed);
+            Assert.Equal(0, eng.Strikes);
         }
     }
 }
