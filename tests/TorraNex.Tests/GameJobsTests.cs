@@ -22,9 +22,7 @@ namespace TorraNex.Tests
             if (_home != null) Directory.Delete(_home, true);
         }
 
-        static CEngine eng => (CEngine)typeof(actGame).GetField("_eng", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Device.Activities.OfType<actGame>().Last());
-
-        static bool shown(string sIdName) => Device.Find(sIdName) is View v && v.Visibility == ViewStates.Visible;
+        static CEngine eng => TestDevice.Engine;
 
         // menu New Game: waits out the loading screen and the shuffle until the game bar shows
         static void newGame()
@@ -36,16 +34,15 @@ namespace TorraNex.Tests
         // the board is there when the game bar shows; a tutorial on top is closed
         static void waitForBoard()
         {
-            TestDevice.WaitFor(() => Device.Top is actGame && shown("vGameBar"), 60000);
+            TestDevice.WaitFor(() => Device.Top is actGame && TestDevice.Shown("vGameBar"), 60000);
             for (int i = 0; i < 5 && Device.Find("btnTutorialOK") is View ok; i++)
                 Device.Click(ok);
         }
 
-        static T bar<T>(string sName) where T : View => CHelper.GetAllChildren<T>(Device.Find("vGameBar")).Single(v => v.Tag?.ToString() == sName);
-        static string status => bar<TextView>("tvStatus").Text;
+        static string status => TestDevice.Bar<TextView>("tvStatus").Text;
         static VCanidateButton[] cells => CHelper.GetAllChildren<VCanidateButton>(Device.Find("cVPuzzle_llChildren")).ToArray();
         static VCanidateButton cell(CPos pos) => cells.Single(c => c.Pos.IsEqual(pos));
-        static bool pruneOpen => shown("cVPuzzle_rlPrune");
+        static bool pruneOpen => TestDevice.Shown("cVPuzzle_rlPrune");
 
         // taps the cell and returns the candidate thumbnails of the opened panel
         static ImageView[] open(VCanidateButton c)
@@ -66,16 +63,16 @@ namespace TorraNex.Tests
         {
             _home = TestDevice.StartAtMenu();
             Assert.True(Device.Click("btnNewGame"));
-            TestDevice.WaitFor(() => Device.Find("tvAniamtionLargeText") is TextView tv && tv.Text == "Shuffling..." && shown("llAnimationText"), 20000);
-            TestDevice.WaitFor(() => shown("vGameBar"), 60000);
+            TestDevice.WaitFor(() => Device.Find("tvAniamtionLargeText") is TextView tv && tv.Text == "Shuffling..." && TestDevice.Shown("llAnimationText"), 20000);
+            TestDevice.WaitFor(() => TestDevice.Shown("vGameBar"), 60000);
 
             Assert.Equal(9, cells.Length);
             Assert.True(eng.Rules.Count > 0);
-            Assert.True(shown("vRules"));
-            Assert.False(shown("llAnimationText"));
+            Assert.True(TestDevice.Shown("vRules"));
+            Assert.False(TestDevice.Shown("llAnimationText"));
 
             // the first game's tutorial holds the clock until its OK has been pressed through its steps
-            Assert.True(shown("btnTutorialOK"));
+            Assert.True(TestDevice.Shown("btnTutorialOK"));
             Device.RunFor(1500);
             Assert.EndsWith("00:00", status);
             int iSteps = 0;
@@ -86,12 +83,12 @@ namespace TorraNex.Tests
             Assert.DoesNotContain("00:00", status);
 
             // help stops the clock, back closes it and the clock runs again
-            Assert.True(Device.Click(bar<Button>("btnHelp")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnHelp")));
             string sStatus = status;
             Device.RunFor(2200);
             Assert.Equal(sStatus, status);
             Device.Back();
-            Assert.False(shown("llHelp"));
+            Assert.False(TestDevice.Shown("llHelp"));
             Device.RunFor(2200);
             Assert.NotEqual(sStatus, status);
         }
@@ -145,7 +142,7 @@ namespace TorraNex.Tests
             Assert.True(rule.IsPruned);
             Assert.True(Device.Click(rule.GetRuleLinearLayout()));
             Assert.False(rule.IsPruned);
-            Assert.True(Device.Click(bar<Button>("btnUndo")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnUndo")));
             Assert.True(rule.IsPruned);
 
             // magnify cycles the clue size and keeps it in cf.bin
@@ -156,15 +153,15 @@ namespace TorraNex.Tests
             for (int i = 0; i < 6 && e.Config.RuleMagnify != iStart; i++) Device.Click("btnMagnify");
             Assert.Equal(iStart, e.Config.RuleMagnify);
 
-            Assert.False(shown("btnRestartGame"));                                   // Reset Board is not offered in Easy
+            Assert.False(TestDevice.Shown("btnRestartGame"));                                   // Reset Board is not offered in Easy
         }
 
         // the achievements earned are shown after a few seconds; Continue brings the end-of-game buttons
         static void continueToNavigation()
         {
-            TestDevice.WaitFor(() => shown("btnContine"), 20000);
+            TestDevice.WaitFor(() => TestDevice.Shown("btnContine"), 20000);
             Assert.True(Device.Click("btnContine"));
-            Assert.True(shown("llEndGameNav"));
+            Assert.True(TestDevice.Shown("llEndGameNav"));
         }
 
         // long-presses the right image in every open cell (as the clues tell it)
@@ -188,13 +185,13 @@ namespace TorraNex.Tests
 
             // Easy validates by itself; a check pressed while that runs is ignored (Easy hides the button)
             Assert.Equal(CGameStaticstic.enGameStatus.EndedExceptionalScore, e.GameStatus);
-            bar<Button>("btnCheck").PerformClick();
+            TestDevice.Bar<Button>("btnCheck").PerformClick();
             Assert.Equal(0, e.GameStaticstic.NoOfTotalChecks);
 
-            TestDevice.WaitFor(() => shown("tvStatus2"), 10000);
+            TestDevice.WaitFor(() => TestDevice.Shown("tvStatus2"), 10000);
             Assert.Equal("Total Score: " + e.GameStaticstic.ScoreTotal, ((TextView)Device.Find("tvStatus2")).Text);
             Assert.True(e.GameStaticstic.ScoreTotal > 0);
-            Assert.True(shown("vError1"));
+            Assert.True(TestDevice.Shown("vError1"));
             continueToNavigation();
             string sDocs = Path.Combine(_home, "Documents");
             Assert.Contains("HistMan.C|1", File.ReadAllText(Path.Combine(sDocs, "gs.bin")));
@@ -225,15 +222,15 @@ namespace TorraNex.Tests
 
             for (int i = 0; i < 3; i++)
             {
-                TestDevice.WaitFor(() => !shown("llNoticeParent"), 5000);
+                TestDevice.WaitFor(() => !TestDevice.Shown("llNoticeParent"), 5000);
                 Assert.True(Device.LongClick(thumb(cell(a), iWrong)));
                 if (i < 2) Assert.True(Device.Click("cVPuzzle_btnClosePrune"));
             }
 
             Assert.Equal(CGameStaticstic.enGameStatus.EndedStrikeOut, e.GameStatus);
-            Assert.True(shown("imgEndOfGameStrikeOut"));
-            Assert.True(shown("vStrikes"));
-            Assert.False(shown("tvStatus2"));
+            Assert.True(TestDevice.Shown("imgEndOfGameStrikeOut"));
+            Assert.True(TestDevice.Shown("vStrikes"));
+            Assert.False(TestDevice.Shown("tvStatus2"));
             continueToNavigation();
 
             Assert.True(Device.Click("btnReplayGame"));
@@ -276,7 +273,7 @@ namespace TorraNex.Tests
             Assert.Equal(iSeed, e.GameParameters.GameSeed);
             Assert.Equal(sBoard, board(e));
             Assert.StartsWith("Strikes 1/3", status);
-            Assert.True(Device.Click(bar<Button>("btnUndo")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnUndo")));
             Assert.False(e.IsLocked(a));
 
             // Resume Game? No: a new game

@@ -34,12 +34,7 @@ namespace TorraNex.Tests
             Assert.True(Device.Click("btnCaption"));
             for (int i = 0; i < 60 && !(Device.Find("vGameBar") is VGameBar bar && bar.Visibility == ViewStates.Visible); i++)
                 Device.RunFor(500);
-            return (CEngine)typeof(actGame).GetField("_eng", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Device.Top);
-        }
-
-        static T bar<T>(string Name) where T : View
-        {
-            return CHelper.GetAllChildren<T>(Device.Find("vGameBar")).Single(v => v.Tag?.ToString() == Name);
+            return TestDevice.Engine;
         }
 
         // opens the first open cell and returns a candidate of it that is not its solution
@@ -58,12 +53,12 @@ namespace TorraNex.Tests
         {
             newGame();
 
-            Assert.Equal("Score 0", bar<TextView>("tvScore").Text);
-            Assert.Equal("Strikes 0/3  00:00", bar<TextView>("tvStatus").Text);
-            Assert.Equal(ViewStates.Gone, bar<Button>("btnCheck").Visibility);     // Easy validates itself
-            Assert.Equal(ViewStates.Gone, bar<Button>("btnBack").Visibility);      // back button off by default
-            Assert.False(bar<Button>("btnUndo").Enabled);
-            Assert.False(bar<Button>("btnRedo").Enabled);
+            Assert.Equal("Score 0", TestDevice.Bar<TextView>("tvScore").Text);
+            Assert.Equal("Strikes 0/3  00:00", TestDevice.Bar<TextView>("tvStatus").Text);
+            Assert.Equal(ViewStates.Gone, TestDevice.Bar<Button>("btnCheck").Visibility);     // Easy validates itself
+            Assert.Equal(ViewStates.Gone, TestDevice.Bar<Button>("btnBack").Visibility);      // back button off by default
+            Assert.False(TestDevice.Bar<Button>("btnUndo").Enabled);
+            Assert.False(TestDevice.Bar<Button>("btnRedo").Enabled);
         }
 
         [Fact]
@@ -76,14 +71,14 @@ namespace TorraNex.Tests
             Assert.True(Device.Click(iv));
             Assert.DoesNotContain(iImageID, eng.GetCanidates(pos));
 
-            Assert.True(Device.Click(bar<Button>("btnUndo")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnUndo")));
             Assert.Contains(iImageID, eng.GetCanidates(pos));
-            Assert.False(bar<Button>("btnUndo").Enabled);
+            Assert.False(TestDevice.Bar<Button>("btnUndo").Enabled);
 
-            Assert.True(Device.Click(bar<Button>("btnRedo")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnRedo")));
             Assert.DoesNotContain(iImageID, eng.GetCanidates(pos));
-            Assert.False(bar<Button>("btnRedo").Enabled);
-            Assert.True(bar<Button>("btnUndo").Enabled);
+            Assert.False(TestDevice.Bar<Button>("btnRedo").Enabled);
+            Assert.True(TestDevice.Bar<Button>("btnUndo").Enabled);
         }
 
         [Fact]
@@ -95,8 +90,8 @@ namespace TorraNex.Tests
             Assert.True(Device.LongClick(iv));
 
             Assert.False(eng.IsLocked(pos));
-            Assert.StartsWith("Strikes 1/3", bar<TextView>("tvStatus").Text);
-            Assert.False(bar<Button>("btnUndo").Enabled);                          // a strike is no undo step
+            Assert.StartsWith("Strikes 1/3", TestDevice.Bar<TextView>("tvStatus").Text);
+            Assert.False(TestDevice.Bar<Button>("btnUndo").Enabled);                          // a strike is no undo step
         }
 
         [Fact]
@@ -107,15 +102,15 @@ namespace TorraNex.Tests
             Device.Back();
             newGame();
 
-            Assert.True(Device.Click(bar<Button>("btnHelp")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnHelp")));
             Assert.Equal(ViewStates.Visible, Device.Find("llHelp").Visibility);
             Assert.Equal(0, ((Android.Support.V4.View.ViewPager)Device.Find("viewPagerHelp")).CurrentItem);
             Device.Back();
             Assert.Equal(ViewStates.Invisible, Device.Find("llHelp").Visibility);
             Device.RunFor(2200);                                                    // closing help runs the clock
-            Assert.Matches("^Strikes 0/3  00:0[1-3]$", bar<TextView>("tvStatus").Text);
+            Assert.Matches("^Strikes 0/3  00:0[1-3]$", TestDevice.Bar<TextView>("tvStatus").Text);
 
-            Assert.True(Device.Click(bar<Button>("btnBack")));
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnBack")));
             Assert.Equal("Quit Game?", Device.DialogTitle);
         }
     }

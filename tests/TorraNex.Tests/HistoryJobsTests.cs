@@ -53,14 +53,6 @@ namespace TorraNex.Tests
 
         static CHistoryManager history() => new CHistoryManager(new CFileSystem("gs.bin", true));
 
-        static bool shown(string IdName)
-        {
-            View v = Device.Find(IdName);
-            while (v != null && v.Visibility == ViewStates.Visible && v.Parent != null)
-                v = v.Parent;
-            return v != null && v.Visibility == ViewStates.Visible;
-        }
-
         static int opaque(View Parent) => CHelper.GetAllChildren<ImageView>(Parent).Count(v => v.ImageAlpha == 255);
 
         [Fact]
@@ -116,7 +108,7 @@ namespace TorraNex.Tests
             Assert.IsType<actGame>(Device.Top);
             Assert.Equal(old.GameParameters.GameSeed, CNavigation.ActivityToGameParameters(Device.Top).GameSeed);
             TestDevice.WaitFor(() => Device.Find("vGameBar") is View bar && bar.Visibility == ViewStates.Visible);
-            CEngine eng = (CEngine)typeof(actGame).GetField("_eng", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Device.Top);
+            CEngine eng = TestDevice.Engine;
             Assert.True(eng.IsGameAReplay);
             Assert.Contains(all<TextView>("vRules"), t => t.Text == $"Last Played in {old.AccumitiveTimePlayed.ToShortText()} with {old.ScoreTotal} Points");
 
@@ -130,7 +122,7 @@ namespace TorraNex.Tests
                 Assert.True(Device.LongClick(all<ImageView>("cVPuzzle_vPrune").First(v => (int)v.Tag == eng.GetPlayImage(cell.Pos, true))));
                 Device.RunFor(300);
             }
-            TestDevice.WaitFor(() => shown("btnContine") || shown("llEndGameNav"));
+            TestDevice.WaitFor(() => TestDevice.Shown("btnContine") || TestDevice.Shown("llEndGameNav"));
 
             CGameStaticstic[] same = history().GameStatistics.Where(g => g.GameParameters.GameSeed == old.GameParameters.GameSeed).ToArray();
             Assert.Single(same);
@@ -161,7 +153,7 @@ namespace TorraNex.Tests
         {
             menu();
             Assert.True(Device.Click("btnGameHistory"));
-            Assert.False(shown("btnImages"));
+            Assert.False(TestDevice.Shown("btnImages"));
             Device.Back();
 
             special("2221");

@@ -25,11 +25,6 @@ namespace TorraNex.Tests
             return File.Exists(s) ? File.ReadAllText(s) : null;
         }
 
-        static bool shown(string IdName)
-        {
-            return Device.Find(IdName).Visibility == ViewStates.Visible;
-        }
-
         static bool isChecked(string IdName)
         {
             return ((ToggleButton)Device.Find(IdName)).Checked;
@@ -67,7 +62,7 @@ namespace TorraNex.Tests
         public void SplashMusicToggleSavesAndStoreOpensListingAndBackEnds()
         {
             string home = TestDevice.Start();
-            Assert.True(shown("btnContinue"));
+            Assert.True(TestDevice.Shown("btnContinue"));
             Assert.True(musicOn());
 
             clicks("btnMusic");
@@ -126,7 +121,7 @@ namespace TorraNex.Tests
             Assert.True(isChecked("tbtn3x3") && isChecked("tbtnDifficultyEasy") && isChecked("tbtnImageStandard"));
             Assert.All(new[] { "tbtn4x4", "tbtn5x5", "tbtnDifficultyHard", "tbtnDifficultyLudicrous", "tbtnImageSmiles" },
                 s => Assert.False(Device.Click(s), s));
-            Assert.False(shown("ibBackButton"));
+            Assert.False(TestDevice.Shown("ibBackButton"));
 
             clicks("tbtnDifficultyMedium", "tbtnDifficultyMedium");
             Assert.True(isChecked("tbtnDifficultyMedium"));
@@ -137,7 +132,7 @@ namespace TorraNex.Tests
             Assert.False(Device.Click("tbtnSoundVolume"));
 
             clicks("tbtnBackButtonOnOff");
-            Assert.True(shown("ibBackButton"));
+            Assert.True(TestDevice.Shown("ibBackButton"));
             clicks("ibBackButton");
             Assert.IsType<actMenu>(Device.Top);
             string cf = file(home, "cf.bin");
@@ -146,7 +141,7 @@ namespace TorraNex.Tests
 
             clicks("btnConfigureGame", "tbtnBackButtonOnOff");
             Assert.False(isChecked("tbtnSoundOptions"));
-            Assert.False(shown("ibBackButton"));
+            Assert.False(TestDevice.Shown("ibBackButton"));
             Device.Back();
             Assert.IsType<actMenu>(Device.Top);
             Assert.Contains("CCF.IsBackButton|False", file(home, "cf.bin"));
@@ -160,11 +155,11 @@ namespace TorraNex.Tests
             string[] code = { "tbtn3x3", "tbtnDifficultyEasy", "tbtnImageStandard", "tbtnSoundOptions" };
             for (int i = 0; i < 3; i++)
                 clicks(code.SelectMany(s => new[] { s, s }).ToArray());
-            Assert.True(shown("layoutShowAlwaysErrors"));
-            Assert.False(shown("layoutShowImageViewers"));
+            Assert.True(TestDevice.Shown("layoutShowAlwaysErrors"));
+            Assert.False(TestDevice.Shown("layoutShowImageViewers"));
             for (int i = 0; i < 3; i++)
                 clicks(code);
-            Assert.True(shown("layoutShowImageViewers"));
+            Assert.True(TestDevice.Shown("layoutShowImageViewers"));
 
             clicks("btnGenerateData");
             Assert.Contains("HistMan.C|50", file(home, "gs.bin"));
@@ -187,7 +182,7 @@ namespace TorraNex.Tests
             ViewPager vp = (ViewPager)Device.Find("howtoplay_viewpager");
             VPageIndicator pi = (VPageIndicator)Device.Find("pi");
             Assert.Equal(13, pi.NumberOfDots);
-            Assert.False(shown("btnBack"));
+            Assert.False(TestDevice.Shown("btnBack"));
 
             for (int i = 1; i < 13; i++)
             {

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using Android.Views;
 using Android;
 using TorraNex.Android_Platform;
 using Xunit;
@@ -30,6 +33,27 @@ namespace TorraNex.Tests
             Assert.True(Device.Click("btnContinue"));
             Assert.IsType<actMenu>(Device.Top);
             return Home;
+        }
+
+        /// <summary>The engine of the game on the screen (actGame keeps it to itself).</summary>
+        public static CEngine Engine
+        {
+            get { return (CEngine)typeof(actGame).GetField("_eng", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Device.Activities.OfType<actGame>().Last()); }
+        }
+
+        /// <summary>Whether the view and all its parents are visible.</summary>
+        public static bool Shown(string IdName)
+        {
+            View v = Device.Find(IdName);
+            while (v != null && v.Visibility == ViewStates.Visible && v.Parent != null)
+                v = v.Parent;
+            return v != null && v.Visibility == ViewStates.Visible;
+        }
+
+        /// <summary>A child of the game bar by the name in its Tag.</summary>
+        public static T Bar<T>(string Name) where T : View
+        {
+            return CHelper.GetAllChildren<T>(Device.Find("vGameBar")).Single(v => v.Tag?.ToString() == Name);
         }
 
         /// <summary>Lets time pass in small steps until the condition holds; fails after MaxMs.</summary>
