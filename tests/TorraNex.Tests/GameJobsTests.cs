@@ -34,7 +34,7 @@ namespace TorraNex.Tests
         // the board is there when the game bar shows; a tutorial on top is closed
         static void waitForBoard()
         {
-            TestDevice.WaitFor(() => Device.Top is actGame && TestDevice.Shown("vGameBar"), 60000);
+            TestDevice.WaitForBoard();
             for (int i = 0; i < 5 && Device.Find("btnTutorialOK") is View ok; i++)
                 Device.Click(ok);
         }

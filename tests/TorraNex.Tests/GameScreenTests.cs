@@ -31,9 +31,8 @@ namespace TorraNex.Tests
         // menu New Game, then wait out the loading screen and the shuffle until the game bar shows
         static CEngine newGame()
         {
-            Assert.True(Device.Click("btnCaption"));
-            for (int i = 0; i < 60 && !(Device.Find("vGameBar") is VGameBar bar && bar.Visibility == ViewStates.Visible); i++)
-                Device.RunFor(500);
+            Assert.True(Device.Click("btnNewGame"));
+            TestDevice.WaitForBoard();
             return TestDevice.Engine;
         }
 

@@ -107,7 +107,7 @@ namespace TorraNex.Tests
             Assert.True(Device.Click(CHelper.GetAllChildren<ImageButton>(row).Single()));
             Assert.IsType<actGame>(Device.Top);
             Assert.Equal(old.GameParameters.GameSeed, CNavigation.ActivityToGameParameters(Device.Top).GameSeed);
-            TestDevice.WaitFor(() => Device.Find("vGameBar") is View bar && bar.Visibility == ViewStates.Visible);
+            TestDevice.WaitForBoard();
             CEngine eng = TestDevice.Engine;
             Assert.True(eng.IsGameAReplay);
             Assert.Contains(all<TextView>("vRules"), t => t.Text == $"Last Played in {old.AccumitiveTimePlayed.ToShortText()} with {old.ScoreTotal} Points");

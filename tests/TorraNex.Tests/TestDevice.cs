@@ -56,6 +56,12 @@ namespace TorraNex.Tests
             return CHelper.GetAllChildren<T>(Device.Find("vGameBar")).Single(v => v.Tag?.ToString() == Name);
         }
 
+        /// <summary>Waits out the game's loading screen and shuffle until its game bar shows.</summary>
+        public static void WaitForBoard()
+        {
+            WaitFor(() => Device.Top is actGame && Shown("vGameBar"), 60000);
+        }
+
         /// <summary>Lets time pass in small steps until the condition holds; fails after MaxMs.</summary>
         public static void WaitFor(Func<bool> Condition, int MaxMs = 30000)
         {
