@@ -59,7 +59,7 @@ namespace TorraNex {
             }
             set
             {
-                _difficulty = enDifficulty.Easy; // TEST CODE
+                _difficulty = value;
             }
         }
 
@@ -75,7 +75,7 @@ namespace TorraNex {
             }
             set
             {
-                _iXSize = 3; // TEST CODE
+                _iXSize = value;
             }            
         }
 
@@ -91,7 +91,7 @@ namespace TorraNex {
             }
             set
             {
-                _iYSize = 3; // TEST CODE
+                _iYSize = value;
             }
         }
 
@@ -104,7 +104,7 @@ namespace TorraNex {
             }
             set
             {
-                _imageCategory = enImageCategory.Standard; // TEST CODE
+                _imageCategory = value;
             }
         }
         /// <summary>
