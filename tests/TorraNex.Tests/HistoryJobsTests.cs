@@ -169,15 +169,17 @@ namespace TorraNex.Tests
         {
             menu();
             Assert.True(Device.Click("btnNewGame"));
-            type("111234567");
-            Assert.Equal("111-234-567", text("tvGameNumber"));
+            type("231234567");
+            Assert.Equal("231-234-567", text("tvGameNumber"));
             Assert.True(Device.Click("btnBackspace"));
             type("8");
-            Assert.Equal("111-234-568", text("tvGameNumber"));
+            Assert.Equal("231-234-568", text("tvGameNumber"));
 
             Assert.True(Device.Click("btnSave"));
             Assert.IsType<actGame>(Device.Top);
-            Assert.Equal(1234568, CNavigation.ActivityToGameParameters(Device.Top).GameSeed);
+            CGameParameters gp = CNavigation.ActivityToGameParameters(Device.Top);
+            Assert.Equal(1234568, gp.GameSeed);
+            Assert.Equal((CGameParameters.enDifficulty.Ludicrous, CGameParameters.enImageCategory.Jugs, 4, 4), (gp.Difficulty, gp.ImageCategory, gp.XSize, gp.YSize));
         }
 
         [Fact]
@@ -206,9 +208,9 @@ namespace TorraNex.Tests
             special("4242420");
 
             Assert.DoesNotContain(Device.Events, e => e == "started actGame");
-            // the TEST CODE setters of CGameParameters make each of the 4 x 3 x 10 generated wins an Easy 3x3 one
-            Assert.Equal(120, new CAppStaticstic(new CFileSystem("as.bin", true)).GetAppDifficultyStaticstic(CGameParameters.enDifficulty.Easy).TotalGamesWon);
-            Assert.Equal(50, history().GameStatistics.Count);          // history keeps 50 per difficulty and size
+            // ten wins for each difficulty and each board size (3x3, 4x4, 5x5)
+            Assert.Equal(30, new CAppStaticstic(new CFileSystem("as.bin", true)).GetAppDifficultyStaticstic(CGameParameters.enDifficulty.Easy).TotalGamesWon);
+            Assert.Equal(120, history().GameStatistics.Count);         // history keeps up to 50 per difficulty and size
         }
 
         [Fact]
