@@ -130,6 +130,21 @@ namespace TorraNex
                 case enBoardSizes.Size5x5:
                     XSize = 5; YSize = 5;
                     break;
+                case enBoardSizes.Size3x5:
+                    XSize = 3; YSize = 5;
+                    break;
+                case enBoardSizes.Size4x3:
+                    XSize = 4; YSize = 3;
+                    break;
+                case enBoardSizes.Size4x5:
+                    XSize = 4; YSize = 5;
+                    break;
+                case enBoardSizes.Size5x3:
+                    XSize = 5; YSize = 3;
+                    break;
+                case enBoardSizes.Size5x4:
+                    XSize = 5; YSize = 4;
+                    break;
                 default:
                     XSize = 3; YSize = 3;
                     break;

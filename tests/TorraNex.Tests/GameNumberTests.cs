@@ -18,5 +18,16 @@ namespace TorraNex.Tests
             Assert.Equal(5, read.XSize);
             Assert.Equal(5, read.YSize);
         }
+
+        [Fact]
+        public void EveryBoardSizeReadsBack()
+        {
+            foreach (int x in new[] { 3, 4, 5 })
+                foreach (int y in new[] { 3, 4, 5 })
+                {
+                    var read = new CGameNumber(new CGameNumber(7, CGameParameters.enDifficulty.Medium, CGameParameters.enImageCategory.Standard, x, y).GameNumber);
+                    Assert.Equal((x, y), (read.XSize, read.YSize));
+                }
+        }
     }
 }
