@@ -88,6 +88,11 @@ namespace TorraNex {
 					ptsExtra = -1;
 					oStrikes = new int[] { 3 };
 					break;
+				case CSpecials.enSpecial.ClearAllHistory:
+					howMany = 0;
+					ptsExtra = 0;
+					oStrikes = new int[] { 3 };
+					break;
 				default:
 					howMany = CHistoryManager.MAX_STATS_PER_CATEGORY;
 					ptsExtra = 0;
@@ -230,16 +235,16 @@ namespace TorraNex {
 				}
 			}
 			if (bAdd) {
+				this.GameStatistics.Add(GameStatsticToAdd);
 				var arr = (from x in this.GameStatistics
 						   where ((x.GameParameters.Difficulty == gp.Difficulty) &&
 								  (x.GameParameters.XSize == gp.XSize) &&
 								  (x.GameParameters.YSize == gp.YSize))
 						   orderby x.ScoreTotal descending, x.AccumitiveTimePlayed, x.GameEnded descending
 						   select x).ToArray();
-				if (arr.Count() + 1 > CHistoryManager.MAX_STATS_PER_CATEGORY) {
-					this.GameStatistics.Remove(arr[CHistoryManager.MAX_STATS_PER_CATEGORY - 1]);
+				if (arr.Count() > CHistoryManager.MAX_STATS_PER_CATEGORY) {
+					this.GameStatistics.Remove(arr[CHistoryManager.MAX_STATS_PER_CATEGORY]);
 				}
-				this.GameStatistics.Add(GameStatsticToAdd);
 
 				if (IsToSave) {
 					this.Save();

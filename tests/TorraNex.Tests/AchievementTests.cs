@@ -102,5 +102,30 @@ namespace TorraNex.Tests
             Assert.Equal(0, new CAppStaticstic(new CFileSystem("as.bin", true)).WinsInARow);
             Assert.Contains("Won Two Games in a Row", titles());
         }
+
+        [Fact]
+        public void HundredWinsTrophyWaitsForTheHundredthWin()
+        {
+            for (int i = 0; i < 3; i++)
+                CSpecials.ActivateSpecial(CSpecials.enSpecial.AddTenRandomEasyWins);   // code 4242421: ten Easy wins per board size
+            Assert.Equal(90, new CAppStaticstic(new CFileSystem("as.bin", true)).TotalGamesWon);
+            Assert.DoesNotContain("Won 100 Games", titles());
+
+            CSpecials.ActivateSpecial(CSpecials.enSpecial.AddTenRandomEasyWins);
+            Assert.Contains("Won 100 Games", titles());
+        }
+
+        [Fact]
+        public void FullHistoryKeepsItsBestGamesOverAWorseNewOne()
+        {
+            for (int i = 0; i < 5; i++)
+                CSpecials.ActivateSpecial(CSpecials.enSpecial.AddTenRandomEasyWins);   // 50 Easy 3x3 wins, each scoring
+            int[] lstSeeds = history().Where(g => g.GameParameters.XSize == 3).Select(g => g.GameSeed).OrderBy(i => i).ToArray();
+            Assert.Equal(50, lstSeeds.Length);
+
+            play(4711, 3);                                                              // struck out: scores 0
+
+            Assert.Equal(lstSeeds, history().Where(g => g.GameParameters.XSize == 3).Select(g => g.GameSeed).OrderBy(i => i));
+        }
     }
 }

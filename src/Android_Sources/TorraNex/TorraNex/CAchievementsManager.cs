@@ -1328,12 +1328,12 @@ namespace TorraNex
 
              // 8
              new CAchievement(CAchievement.enBase.NumberOfWins,
-                      CAchievement.enTrophyDecor.Ach75,
+                      CAchievement.enTrophyDecor.Ach100,
                       "Won 100 Games",
                       "You won 100 games. Did you know that most of the world's currencies are divided into 100 subunits? Call yourself RICH!",
                       10,
                       WonNumberOfGame,
-                      75),
+                      100),
 
 
              // 9
