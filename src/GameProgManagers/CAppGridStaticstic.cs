@@ -62,8 +62,10 @@ namespace TorraNex
             initialize();
         }
 
-        public CAppGridStaticstic(string KeyPrefix, IBundleAgent Bundle)
+        public CAppGridStaticstic(string KeyPrefix, IBundleAgent Bundle, int XSize, int YSize)
         {
+            _iXSize = XSize;
+            _iYSize = YSize;
             Load(KeyPrefix, Bundle);
         }
 
@@ -230,7 +232,7 @@ namespace TorraNex
 
             TotalTimePlayed = TotalTimePlayed.Add(GameStaticstic.AccumitiveTimePlayed);
             TotalGamesCompleted += 1;
-            if (TotalGamesCompleted > MAX_NUMBER_OF_LAST_GAMES_TO_TRACK && TotalGamesCompleted > _lstRecientCompletedGames.Count)
+            if (_lstRecientCompletedGames.Count >= MAX_NUMBER_OF_LAST_GAMES_TO_TRACK)
             {
                 _lstRecientCompletedGames.RemoveAt(0);
             }

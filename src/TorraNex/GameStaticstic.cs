@@ -97,6 +97,7 @@ namespace TorraNex {
 		}
 
 		public void Reset() {
+			StopGameClock();
 			this.GameStatus = enGameStatus.Running;
 			this.GameStarted = DateTime.Now;
 			this.NoOfStrikes = 0;
@@ -104,7 +105,6 @@ namespace TorraNex {
 			this.NoOfImagesLockedByPlayer = 0;
 			this.FirstLockedImageID = CGameStaticstic.NOT_ASSIGNED;
 			this.AccumitiveTimePlayed = new TimeSpan(0);
-			StopGameClock();
 		}
 
 		const string KEY_PREFIX = "GmSt.";
@@ -215,7 +215,7 @@ namespace TorraNex {
 
 		public int BonusPoints(CGameParameters GameParameters, int iNoOfStrikes, int iNoOfExtraChecks) {
 			if (!GameParameters.IsAutoValidate) {
-				if (iNoOfStrikes > 0)
+				if (iNoOfExtraChecks > 0)
 					return 0;
 			}
 			if (iNoOfStrikes > 0)

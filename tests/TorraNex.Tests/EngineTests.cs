@@ -25,9 +25,9 @@ namespace TorraNex.Tests
         }
 
         // as actGame: CEngineGenerate (Config, Generate, grid statistics), then configureGameView (undo.Begin)
-        static CEngine newGame(int Seed)
+        static CEngine newGame(int Seed, CGameParameters.enDifficulty Difficulty = CGameParameters.enDifficulty.Easy)
         {
-            var gp = new CGameParameters(Seed, CGameParameters.enDifficulty.Easy, 3, 3, CGameParameters.enImageCategory.Standard, false, false, false);
+            var gp = new CGameParameters(Seed, Difficulty, 3, 3, CGameParameters.enImageCategory.Standard, false, false, false);
             var eng = new CEngine();
             eng.Config = new CConfiguration(new CFileSystem("cf.bin", true));
             eng.Generate(new CGameStaticstic(gp));
@@ -208,6 +208,20 @@ namespace TorraNex.Tests
             Assert.True(eng.undo.CanRevertForward);
         }
 
+        // CSaveStatistics.SaveGameState / actGame.CEngineGenerate.loadLastGame
+        static CEngine resume(CEngine eng)
+        {
+            var lastGame = new CLastGame(new CFileSystem("lg.bin", true));
+            lastGame.IsGameAbleToBeResumed = true;
+            Assert.False(lastGame.SaveGame(eng));
+            var resumed = new CEngine();
+            var lastGameRead = new CLastGame(new CFileSystem("lg.bin", true));
+            Assert.True(lastGameRead.IsGameAbleToBeResumed);
+            Assert.False(lastGameRead.ResumeGame(resumed, eng.Config));
+            resumed.undo.Begin();
+            return resumed;
+        }
+
         [Fact]
         public void SavedGameResumesWithBoardCandidatesRulesAndUndoHistory()
         {
@@ -218,15 +232,7 @@ namespace TorraNex.Tests
             eng.Rules[0].IsPruned = true;
             eng.undo.TakeSnapshot();
 
-            // CSaveStatistics.SaveGameState / actGame.CEngineGenerate.loadLastGame
-            var lastGame = new CLastGame(new CFileSystem("lg.bin", true));
-            lastGame.IsGameAbleToBeResumed = true;
-            Assert.False(lastGame.SaveGame(eng));
-            var resumed = new CEngine();
-            var lastGameRead = new CLastGame(new CFileSystem("lg.bin", true));
-            Assert.True(lastGameRead.IsGameAbleToBeResumed);
-            Assert.False(lastGameRead.ResumeGame(resumed, eng.Config));
-            resumed.undo.Begin();
+            CEngine resumed = resume(eng);
 
             Assert.Equal(board(eng), board(resumed));
             Assert.Equal(play(eng), play(resumed));
@@ -234,6 +240,58 @@ namespace TorraNex.Tests
             Assert.Equal(sStart, play(resumed));
             resumed.undo.RevertForward();
             Assert.Equal(play(eng), play(resumed));
+        }
+
+        [Fact]
+        public void ResumedGameKeepsItsGridRecordAndPlaysOnLikeTheSavedOne()
+        {
+            CSpecials.ActivateSpecial(CSpecials.enSpecial.AddTenRandomEasyWins);    // code 4242421: ten Easy wins per board size
+            CEngine eng = newGame(4242);
+            CPos pos = cells(eng).First(p => !eng.IsStartingImage(p));
+            int iImage = eng.GetPlayImage(pos, true);
+            eng.LockPosition(pos, true);
+
+            CEngine resumed = resume(eng);
+            Assert.Equal(10, eng.HistoricGridStaticstic.TotalGamesCompleted);
+            Assert.Equal(10, resumed.HistoricGridStaticstic.TotalGamesCompleted);
+
+            // the same moves in the saved game and the resumed one: the locked image tapped back into another
+            // square (which unlocks it), then a wrong picture pruned from a third square
+            CPos[] lstOther = cells(eng).Where(p => !p.IsEqual(pos) && !eng.IsStartingImage(p)).ToArray();
+            int iWrong = eng.GetCanidates(lstOther[1]).First(i => i != iImage && i != eng.GetPlayImage(lstOther[1], true));
+            foreach (CEngine e in new[] { eng, resumed })
+            {
+                Assert.True(e.AddCanidate(lstOther[0], iImage, true));
+                Assert.True(e.RemoveCanidate(lstOther[1], iWrong, true));
+            }
+            Assert.Equal(play(eng), play(resumed));
+        }
+
+        [Fact]
+        public void ExtraChecksInAGameCheckedByThePlayerCancelTheBonus()
+        {
+            CEngine eng = newGame(4242, CGameParameters.enDifficulty.Medium);
+            Assert.False(eng.GameParameters.IsAutoValidate);
+            eng.GameStaticstic.NoOfTotalChecks++;                                   // the Check button, as actGame presses it
+            eng.VerifyGame();
+            foreach (CPos p in cells(eng).Where(p => !eng.IsStartingImage(p)))
+                eng.LockPosition(p, true);
+            eng.GameStaticstic.NoOfTotalChecks++;
+            eng.VerifyGame();
+
+            Assert.Equal(0, eng.Strikes);
+            Assert.Equal(CGameStaticstic.enGameStatus.EndedNonPerfectWin, eng.GameStaticstic.GameStatus);
+            Assert.Equal(0, eng.GameStaticstic.Bonus);
+            Assert.Equal(eng.GameStaticstic.ScoreWithoutBonus, eng.GameStaticstic.ScoreTotal);
+        }
+
+        [Fact]
+        public void EachPictureOfATraitGroupKnowsThatTrait()
+        {
+            // as CEngine looks up the traits of a rule's pictures to swap them for a trait
+            foreach (CImageCategories.enTrait trait in Enum.GetValues<CImageCategories.enTrait>())
+                foreach (int iImageID in CImageCategories.GetImageIDsForTraitImageID((int)trait))
+                    Assert.Contains((int)trait, CImageCategories.GetTraitImageIDsThatImageIDIsAMemberOf(iImageID));
         }
     }
 }

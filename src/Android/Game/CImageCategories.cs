@@ -954,6 +954,11 @@ namespace TorraNex.Android_Platform
                 lstTraitIDs.Add((int)enTrait.JugsMoons);
             }
 
+            if (_iTraitJugsSquaresImageIDs.Contains(iImageID))
+            {
+                lstTraitIDs.Add((int)enTrait.JugsSquares);
+            }
+
 
             return lstTraitIDs;
         }

@@ -1644,14 +1644,9 @@ namespace TorraNex
             {
                 for (int x = 0; x < XSize; x++)
                 {
-                    var Pos = new CPos(x, y);
-
-                    if (IsLocked(Pos) == false)
+                    foreach (int ImageID in _lstCanidateImageIDs[x, y])
                     {
-                        foreach (int ImageID in _lstCanidateImageIDs[x, y])
-                        {
-                            incrementNoOfRemainingPrunnings(ImageID);
-                        }
+                        incrementNoOfRemainingPrunnings(ImageID);
                     }
                 }
             }
@@ -2463,7 +2458,7 @@ namespace TorraNex
 
             GameStaticstic = new CGameStaticstic(KeyPrefix + KEY_GAME_STATISTICS, Bundle);
             Config = new CConfiguration(KeyPrefix + KEY_CONFIG, Bundle);
-            HistoricGridStaticstic = new CAppGridStaticstic(KeyPrefix + KEY_HISTORIC_GRID_STATS, Bundle);
+            HistoricGridStaticstic = new CAppGridStaticstic(KeyPrefix + KEY_HISTORIC_GRID_STATS, Bundle, XSize, YSize);
             if (Bundle.GetBool(KeyPrefix + KEY_IS_GAME_HISTORY_NULL, true))
             {
                 GameHistory = null;
