@@ -90,7 +90,7 @@ namespace TorraNex.Android_Platform
                 {
                     // Read one entry per line
                     line = sr.ReadLine();
-                    String[] s1 = line.Split(DELIMITER);
+                    String[] s1 = line.Split(DELIMITER, 2);
                     if (s1.Length == 2)
                     {
                         string key = s1[0];

@@ -42,7 +42,7 @@ namespace TorraNex
 						using (MemoryStream memoryStream = new MemoryStream(cipherTextBytes)) {
 							using (CryptoStream cryptoStream = new CryptoStream (memoryStream, decryptor, CryptoStreamMode.Read)) {
 								byte[] plainTextBytes = new byte[cipherTextBytes.Length];
-								int decryptedByteCount = cryptoStream.Read (plainTextBytes, 0, plainTextBytes.Length);
+								int decryptedByteCount = cryptoStream.ReadAtLeast (plainTextBytes, plainTextBytes.Length, false);
 								return Encoding.UTF8.GetString (plainTextBytes, 0, decryptedByteCount);
 							}
 						}

@@ -206,7 +206,7 @@ namespace TorraNex
 		public static string FormatTimeSpanMMMSS(TimeSpan TimeSpan) {//extend above MM:SS to three digits of minutes when there are hours
 			long numMinutes; 
 
-			numMinutes = TimeSpan.Hours * 60 + TimeSpan.Minutes;
+			numMinutes = (long)TimeSpan.TotalMinutes;
 
 			string strElapsedTimeLabelText;
 			if (TimeSpan.Hours > 0)

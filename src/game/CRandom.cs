@@ -132,10 +132,6 @@ namespace TorraNex
                     nRand = rnd.Next();
                 }
                 sorted.Add(nRand, t);
-                if (sorted.Count == TrimSize)
-                {
-                    return sorted.Values.ToList();
-                }
             }
 
             if (TrimSize > 0)

@@ -592,7 +592,7 @@ namespace TorraNex
             List<CRule> lret = new List<CRule>();
             foreach (CRule rule in rules)
             {
-                if (!IsRuleADuplicate(rules, rule))
+                if (!IsRuleADuplicate(lret, rule))
                 {
                     lret.Add(rule);
                 }

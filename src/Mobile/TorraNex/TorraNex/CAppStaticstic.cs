@@ -61,7 +61,7 @@ namespace TorraNex
                 //Has to be played a number of games, so user will know something about the game before being asked.
                 //10 games played with at least 75% last games completed gives 2 hours of play.
 
-                if (this.DontAskAgain || this.TimesAskedToRateGame > 5) // Never more than 5 times.
+                if (this.DontAskAgain || this.TimesAskedToRateGame >= 5) // Never more than 5 times.
                     return false;
 
                 // Only ask once per 3 days.
