@@ -162,7 +162,7 @@ namespace TorraNex.Tests
             Assert.True(TestDevice.Shown("layoutShowImageViewers"));
 
             clicks("btnGenerateData");
-            Assert.Contains("HistMan.C|50", file(home, "gs.bin"));
+            Assert.Contains("HistMan.C|200", file(home, "gs.bin"));     // 50 games of each difficulty
             Assert.NotNull(file(home, "as.bin"));
             File.WriteAllText(Path.Combine(home, "Documents", "ac.bin"), "CAM.w2iar|True\n");
             clicks("btnAchievementsReset");
