@@ -196,6 +196,16 @@ namespace TorraNex.Tests
             for (int i = 0; i < 9; i++)
                 Assert.True(Device.Click("btnBackspace"));
             Assert.Equal("", text("tvGameNumber"));
+
+            // back while Go's dice still roll closes the pad and starts no game
+            Assert.True(Device.Find("btnSave").PerformClick());
+            Assert.Equal("Rolling Dice...", text("tvGameNumber"));
+            Device.Back();
+            Device.RunFor(500);
+            Assert.Null(Device.Dialog);
+            Assert.IsType<actMenu>(Device.Top);
+
+            Assert.True(Device.Click("btnNewGame"));
             Assert.True(Device.Click("btnSave"));
             TestDevice.WaitFor(() => Device.Top is actGame, 5000);
             Assert.InRange(CNavigation.ActivityToGameParameters(Device.Top).GameNumber, 100000000, 999999999);

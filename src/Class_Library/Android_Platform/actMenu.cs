@@ -631,6 +631,9 @@ namespace TorraNex.Android_Platform
 
       private void done(bool bLaunchGame = true)
       {
+         if (_vGameNumber == null)
+            return;
+
          using(var btn0 = _vGameNumber.FindViewById<Button>(Resource.Id.btn0))
             btn0.Click -= btn0_Click;
          using(var btn1 = _vGameNumber.FindViewById<Button>(Resource.Id.btn1))
