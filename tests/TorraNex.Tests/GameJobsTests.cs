@@ -75,6 +75,13 @@ namespace TorraNex.Tests
             Assert.True(TestDevice.Shown("btnTutorialOK"));
             Device.RunFor(1500);
             Assert.EndsWith("00:00", status);
+
+            // its first cycle prunes a picture, the second presses and holds one: that one's text is the hold-to-lock text
+            Func<string> text = () => new[] { "llTutorialAnimationsBottomTextHoldToLock", "llTutorialAnimationsBottomTextScrolling" }.FirstOrDefault(TestDevice.Shown);
+            TestDevice.WaitFor(() => text() != null, 10000);
+            TestDevice.WaitFor(() => text() == null, 10000);
+            TestDevice.WaitFor(() => text() != null, 10000);
+            Assert.Equal("llTutorialAnimationsBottomTextHoldToLock", text());
             int iSteps = 0;
             while (Device.Find("btnTutorialOK") != null && iSteps < 5 && Device.Click("btnTutorialOK")) iSteps++;
             Assert.Null(Device.Find("btnTutorialOK"));

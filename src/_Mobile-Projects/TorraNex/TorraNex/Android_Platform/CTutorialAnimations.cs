@@ -599,7 +599,7 @@ namespace TorraNex.Android_Platform
             _aniTextPrune.AnimationEnd += _aniTextPrune_AnimateZoomingAndPruningTextEnd;
             if (_bIsTutorialHoldAndLock)
             {
-                using (var ll = _llTutorial.FindViewById<LinearLayout>(Resource.Id.llTutorialAnimationsBottomTextScrolling))
+                using (var ll = _llTutorial.FindViewById<LinearLayout>(Resource.Id.llTutorialAnimationsBottomTextHoldToLock))
                 {
                     ll.Visibility = ViewStates.Visible;
                     ll.ClearAnimation();
@@ -608,7 +608,7 @@ namespace TorraNex.Android_Platform
             }
             else
             {
-                using (var ll = _llTutorial.FindViewById<LinearLayout>(Resource.Id.llTutorialAnimationsBottomTextHoldToLock))
+                using (var ll = _llTutorial.FindViewById<LinearLayout>(Resource.Id.llTutorialAnimationsBottomTextScrolling))
                 {
                     ll.Visibility = ViewStates.Visible;
                     ll.ClearAnimation();
