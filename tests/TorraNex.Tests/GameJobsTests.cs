@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Android;
 using Android.Views;
 using Android.Widget;
@@ -243,6 +244,27 @@ namespace TorraNex.Tests
             Assert.True(Device.Click("btnReplayGame"));
             Assert.IsType<actGame>(Device.Top);
             Assert.Equal(iSeed, parameters.GameSeed);
+
+            // the device stops right after the replay's third strike, while its statistics are being saved: the stop waits
+            // for the save, then ends
+            waitForBoard();
+            e = eng;
+            for (int i = 0; i < 3; i++)
+            {
+                TestDevice.WaitFor(() => !TestDevice.Shown("llNoticeParent"), 5000);
+                ImageView thumbWrong = thumb(cell(a), iWrong);
+                if (i < 2) { Assert.True(Device.LongClick(thumbWrong)); Assert.True(Device.Click("cVPuzzle_btnClosePrune")); }
+                else Assert.True(thumbWrong.PerformLongClick());
+            }
+            Assert.Equal(CGameStaticstic.enGameStatus.EndedStrikeOut, e.GameStatus);
+            Thread stop = new Thread(Device.Quit);
+            stop.Start();
+            bool bStopped = stop.Join(10000);
+            long lLost = new CAppStaticstic(new CFileSystem("as.bin", true)).GetAppDifficultyStaticstic(CGameParameters.enDifficulty.Easy).TotalGamesLost;
+            Device.RunUntilIdle();
+            Assert.True(bStopped);
+            Assert.True(Device.Ended);
+            Assert.Equal(2, lLost);
         }
 
         static string board(CEngine e) => string.Join(";", cells.Select(c => string.Join(",", e.GetCanidates(c.Pos)) + (e.IsLocked(c.Pos) ? "L" : "")));

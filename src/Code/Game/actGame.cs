@@ -2140,7 +2140,7 @@ namespace TorraNex.Android_Platform
                 _sound.StopAll(true);
             }
 
-            while (_saveStatistics != null)
+            while (_saveStatistics != null && _saveStatistics.IsRunning)
             {
                 CDelay.Sleep();
             }

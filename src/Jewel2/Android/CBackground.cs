@@ -138,6 +138,15 @@ namespace TorraNex.Android_Platform
             _thread = null;
         }
 
+        public bool IsRunning
+        {
+            get
+            {
+                Thread t = _thread;
+                return t != null && t.IsAlive;
+            }
+        }
+
         protected bool IsCanceled()
         {
             Thread t = Thread.CurrentThread;
