@@ -25,10 +25,7 @@ namespace TorraNex.Android_Platform
 				btn.Click += btnBack_Click;
 			}
 
-			using (ViewPager vp = FindViewById<ViewPager>(Resource.Id.howtoplay_viewpager))
-			{
-				vp.PageSelected += viewPager_PageSelected;
-			}
+			_viewPager.PageSelected += viewPager_PageSelected;
 		}
 
 
@@ -39,10 +36,7 @@ namespace TorraNex.Android_Platform
 				btn.Click -= btnBack_Click;
 			}
 
-			using (ViewPager vp = FindViewById<ViewPager>(Resource.Id.howtoplay_viewpager))
-			{
-				vp.PageSelected -= viewPager_PageSelected;
-			}
+			_viewPager.PageSelected -= viewPager_PageSelected;
 		}
 
 		

@@ -92,7 +92,7 @@ namespace TorraNex.Android_Platform
                         {
                             if (sTag2.Substring(0, 1) == "M")
                             {
-                                float fWidthRatio = float.Parse(sTag2.Substring(1));
+                                float fWidthRatio = float.Parse(sTag2.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
                                 int iPWidth = (int)(_di.WidthPixels * fWidthRatio);
 
                                 CHelper.SetLayoutParm(o, iPWidth, ViewGroup.LayoutParams.WrapContent);
@@ -113,7 +113,7 @@ namespace TorraNex.Android_Platform
                         {
                             if (sTag2.Substring(0, 1) == "M")
                             {
-                                float fWidthRatio = float.Parse(sTag2.Substring(1));
+                                float fWidthRatio = float.Parse(sTag2.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
                                 int iPWidth = (int)(_di.WidthPixels * fWidthRatio);
 
                                 CHelper.SetLayoutParm(o, iPWidth, ViewGroup.LayoutParams.WrapContent);
@@ -134,7 +134,7 @@ namespace TorraNex.Android_Platform
                         {
                             if (sTag2.Substring(0, 1) == "M" || sTag2.Substring(0, 1) == "X")
                             {
-                                float iFontSizeRatio = float.Parse(sTag2.Substring(1));
+                                float iFontSizeRatio = float.Parse(sTag2.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
                                 float iFontSizePixels = _di.ScalePixels * iFontSizeRatio;
                                 CExtensionMethods.SetFontSizeInPX(o, iFontSizePixels);
                             }

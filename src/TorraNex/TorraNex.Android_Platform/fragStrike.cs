@@ -16,10 +16,8 @@ namespace TorraNex.Android_Platform
 
             int xRadius = (int)System.Math.Round(DisplayInfo.WidthPixels / 3.0f / 2.0f);
 
-            using (VStrikes strikes = view.FindViewById<VStrikes>(Resource.Id.vStrikes1))
-            {
-                strikes.PopulateWithPixels(Engine.GameStaticstic, xRadius);
-            }
+            VStrikes strikes = view.FindViewById<VStrikes>(Resource.Id.vStrikes1);
+            strikes.PopulateWithPixels(Engine.GameStaticstic, xRadius);
 
             return view;
         }
