@@ -430,7 +430,7 @@ namespace TorraNex.Android_Platform
                                   .SetMessage("Do you want to quit this game?")
                                   .SetPositiveButton("Yes", handler_QuitGame_Yes)
                                   .SetNegativeButton("No", handler_QuitGame_No)
-                                  .Show();
+                                  .Show().CancelEvent += handler_QuitGame_Cancel;
 
         }
 
@@ -1710,6 +1710,10 @@ namespace TorraNex.Android_Platform
         {
             _eng.BusyCounter--;
 
+        }
+        private void handler_QuitGame_Cancel(object sender, EventArgs e)
+        {
+            _eng.BusyCounter--;     // back or a tap outside: neither Yes nor No runs
         }
 
         private void _eng_PositionLocked(object sender, CPos pos, int iImageID, bool bIsPrimaryProcess)

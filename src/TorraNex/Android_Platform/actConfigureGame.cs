@@ -276,9 +276,6 @@ namespace TorraNex.Android_Platform
             // actually will be called when the user clicks on the OK button
             save();
 
-            if (_sound != null)
-                _sound.Dispose();
-
             // save button
             using (ImageButton btn = FindViewById<ImageButton>(Resource.Id.ibBackButton))
             {
@@ -367,6 +364,13 @@ namespace TorraNex.Android_Platform
                     btn.Click -= _btnShowBackButton_Click;
             }
 
+            // Facebook
+            using (ToggleButton btn = FindViewById<ToggleButton>(Resource.Id.tbtnFacebook))
+            {
+                if (btn != null)
+                    btn.Click -= _btnFacebook_Click;
+            }
+
             // Options
             using (ToggleButton btn = FindViewById<ToggleButton>(Resource.Id.tbtnShowShortRules))
             {
@@ -377,6 +381,11 @@ namespace TorraNex.Android_Platform
             {
                 if (btn != null)
                     btn.Click -= _btnIncludeEasterEggImages_Click;
+            }
+            using (ToggleButton btn = FindViewById<ToggleButton>(Resource.Id.tbtnShowImageViewers))
+            {
+                if (btn != null)
+                    btn.Click -= _btnImageViewers_Click;
             }
 
             // debug tools
@@ -406,6 +415,9 @@ namespace TorraNex.Android_Platform
 
         protected override void OnDestroy()
         {
+            if (_sound != null)
+                _sound.Dispose();
+
             base.OnDestroy();
 
             // situation when the user presses the hardware "back" button, which will kill the configure activity
@@ -765,6 +777,11 @@ namespace TorraNex.Android_Platform
             {
                 using (ToggleButton btnPrev = FindViewById<ToggleButton>(Resource.Id.tbtn4x4))
                     setTo4x4(btnPrev);
+            }
+            else if (_iXSize == 5)
+            {
+                using (ToggleButton btnPrev = FindViewById<ToggleButton>(Resource.Id.tbtn5x5))
+                    setTo5x5(btnPrev);
             }
             else
             {
