@@ -81,6 +81,23 @@ namespace TorraNex.Tests
         }
 
         [Fact]
+        public void UndoWithRelevantCluesOnlyRefreshesTheCluesShown()
+        {
+            Assert.True(Device.Click("btnConfigureGame"));                          // Settings: Relevant Clues Only
+            Assert.True(Device.Click("tbtnShowShortRules"));
+            Device.Back();
+            CEngine eng = newGame();
+            Assert.Contains(eng.Rules, r => r.GetRuleLinearLayout() == null);     // some clues are not shown
+            (CPos pos, ImageView iv) = wrongCandidate(eng);
+            int iImageID = (int)iv.Tag;
+            Assert.True(Device.Click(iv));
+
+            Assert.True(Device.Click(TestDevice.Bar<Button>("btnUndo")));
+            Assert.Contains(iImageID, eng.GetCanidates(pos));
+            Assert.True(TestDevice.Bar<Button>("btnRedo").Enabled);
+        }
+
+        [Fact]
         public void WrongLockIsAStrikeShownInTheBar()
         {
             CEngine eng = newGame();

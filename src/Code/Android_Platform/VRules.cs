@@ -211,7 +211,9 @@ namespace TorraNex.Android_Platform
         }
         public void Refresh() {
             foreach (CRule oRule in _eng.Rules) {
-                configRuleVisibility(oRule);
+                if (oRule.GetRuleLinearLayout() != null) {     // only the rules shown have a layout
+                    configRuleVisibility(oRule);
+                }
             }
         }
         private void appendSectionDivider() {
@@ -552,7 +554,7 @@ namespace TorraNex.Android_Platform
            .SetMessage("Do you want to reset the board as it was in the beginning?")
            .SetPositiveButton("Yes", handler_ResumeGame_Yes)
            .SetNegativeButton("No", handler_ResumeGame_No)
-           .Show();
+           .Show().CancelEvent += handler_ResumeGame_Cancel;
         }
         private void handler_ResumeGame_Yes(object sender, DialogClickEventArgs e) {
             _eng.BusyCounter--;
@@ -560,6 +562,9 @@ namespace TorraNex.Android_Platform
         }
         private void handler_ResumeGame_No(object sender, DialogClickEventArgs e) {
             _eng.BusyCounter--;
+        }
+        private void handler_ResumeGame_Cancel(object sender, EventArgs e) {
+            _eng.BusyCounter--;     // back or a tap outside: neither Yes nor No runs
         }
         protected override void OnDetachedFromWindow() {
             try {
