@@ -75,7 +75,7 @@ namespace TorraNex.Android_Platform
         {
             using (TypedArray attributes = Context.ObtainStyledAttributes(AttributeSet, Resource.Styleable.VRules, 0, 0))
             {
-
+                attributes.Recycle();
             }
             Initialize();
         }
@@ -98,11 +98,12 @@ namespace TorraNex.Android_Platform
 
         public void Configure(CPos Pos, int ImageID)
         {
-            unhookEvents();
             clear();
+            unhookEvents();
 
             _pos = Pos;
             _mode = enMode.Animation;
+            _bIsLocked = false;
 
             ImageView iv = CHelper.CreateImageView(this.Context, DEFAULT_IMAGE_SIZE, ImageID, IMAGEVIEW_PADDING);
             _llMaster.AddView(iv);
