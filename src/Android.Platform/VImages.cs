@@ -165,6 +165,16 @@ namespace TorraNex.Android_Platform
 
 		#region CleanUp
 		#region Dispose and Collect
+		protected override void OnAttachedToWindow()
+		{
+			base.OnAttachedToWindow();
+			if (_ll == null)
+			{
+				RemoveAllViews();	// the scroll view released when last detached
+				Initialize();
+			}
+		}
+
 		protected override void OnDetachedFromWindow()
 		{
 			if (_bIsPopulated)

@@ -56,6 +56,7 @@ namespace TorraNex.Android_Platform
                 if (value == _iNumberOfDots) { return; }
                 if (value < 1) { _iNumberOfDots = 1; } else { _iNumberOfDots = value; }
 
+                RequestLayout();    // the width wraps the dots
                 if (ActiveDot >= _iNumberOfDots) { ActiveDot = _iNumberOfDots - 1; } else { Invalidate(); }
             }
         }
@@ -102,6 +103,7 @@ namespace TorraNex.Android_Platform
             }
             finally
             {
+                a.Recycle();
                 a.Dispose();
             }
 
@@ -209,6 +211,12 @@ namespace TorraNex.Android_Platform
             }
 
             SetMeasuredDimension(width, height);
+        }
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            if (_dotActive == null) { Initialize(); }   // released when last detached
         }
 
         protected override void OnDetachedFromWindow()

@@ -44,6 +44,7 @@ namespace Android.Content.Res
         public int GetInteger(int index, int defValue) => GetInt(index, defValue);
         public int GetResourceId(int index, int defValue) => At(index) == null ? defValue : ResourceTable.Reference(At(index));
         public string GetString(int index) => At(index);
+        public void Recycle() { }       // gives the array back to the pool; the values here are plain strings
     }
 
     internal static class ResourceTable

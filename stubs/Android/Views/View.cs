@@ -198,8 +198,9 @@ namespace Android.Views
         protected virtual void OnDraw(Canvas canvas) { }
         #endregion
 
+        protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
         internal virtual void DispatchDetached() { Attached = false; _animation?.Halt(); OnDetachedFromWindow(); }
-        internal virtual void DispatchAttached() { Attached = true; }
+        internal virtual void DispatchAttached() { Attached = true; OnAttachedToWindow(); }
     }
 }
