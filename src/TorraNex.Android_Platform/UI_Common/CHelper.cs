@@ -208,12 +208,15 @@ namespace TorraNex.Android_Platform
 
 		public static RelativeLayout CreateRelativeLayout(Context Context, enLayoutParm LayoutParmWidth, enLayoutParm LayoutParmHeight)
 		{
-			return new RelativeLayout(Context);
+			RelativeLayout rl = new RelativeLayout(Context);
+			SetLayoutParm(rl, LayoutParmWidth, LayoutParmHeight);
+			return rl;
 		}
 
 		public static RelativeLayout CreateRelativeLayout(Context Context, enLayoutParm LayoutParmWidth, enLayoutParm LayoutParmHeight, int Padding)
 		{
 			RelativeLayout rl = new RelativeLayout(Context);
+			SetLayoutParm(rl, LayoutParmWidth, LayoutParmHeight);
 			rl.SetPadding(Padding, Padding, Padding, Padding);
 			return rl;
 		}
@@ -221,6 +224,7 @@ namespace TorraNex.Android_Platform
 		public static RelativeLayout CreateRelativeLayout(Context Context, enLayoutParm LayoutParmWidth, enLayoutParm LayoutParmHeight, int BackgroundResourceID, int Padding)
 		{
 			RelativeLayout rl = new RelativeLayout(Context);
+			SetLayoutParm(rl, LayoutParmWidth, LayoutParmHeight);
 			rl.SetBackgroundResource(BackgroundResourceID);
 			rl.SetPadding(Padding, Padding, Padding, Padding);
 			return rl;
@@ -472,7 +476,7 @@ namespace TorraNex.Android_Platform
 			{
 				AbsListView.LayoutParams lp;
 
-				lp = new AbsListView.LayoutParams(Height, Height);
+				lp = new AbsListView.LayoutParams(ViewGroup.LayoutParams.WrapContent, Height);
 				iv.LayoutParameters = lp;
 			}
 		}
@@ -573,7 +577,7 @@ namespace TorraNex.Android_Platform
 
 		public static Button CreateButton(Context Context, int Width, int Height, int StyleResourceID)
 		{
-			Button mView = new Button(Context, null, StyleResourceID);
+			Button mView = new Button(Context, null, 0, StyleResourceID);
 
 			SetLayoutParm(mView, Width, Height, false);
 
@@ -616,7 +620,8 @@ namespace TorraNex.Android_Platform
 
 		public static ImageButton CreateImageButtonWithStyle(Context Context, int ResourceImageID, int ResourceStyleID)
 		{
-			ImageButton ib = new ImageButton(Context, null, ResourceStyleID);
+			ImageButton ib = new ImageButton(Context, null, 0, ResourceStyleID);
+			ib.SetImageResource(ResourceImageID);
 
 			return (ib);
 		}
@@ -724,7 +729,7 @@ namespace TorraNex.Android_Platform
 			{
 				AbsListView.LayoutParams lp;
 
-				lp = new AbsListView.LayoutParams(Height, Height);
+				lp = new AbsListView.LayoutParams(ViewGroup.LayoutParams.MatchParent, Height);
 				View.LayoutParameters = lp;
 			}
 		}
@@ -780,7 +785,8 @@ namespace TorraNex.Android_Platform
 		public static void SetLayoutGravity(View View, GravityFlags GravityFlags)
 		{
 			LinearLayout.LayoutParams lp;
-			lp = (LinearLayout.LayoutParams)View.LayoutParameters;
+			lp = View.LayoutParameters as LinearLayout.LayoutParams;
+			if (lp == null && View.LayoutParameters != null) lp = new LinearLayout.LayoutParams(View.LayoutParameters.Width, View.LayoutParameters.Height);
 			if (lp == null) lp = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
 			lp.Gravity = GravityFlags;
 			View.LayoutParameters = lp;

@@ -71,7 +71,7 @@ namespace Android.Widget
     {
         public Button(Context context) : base(context) { }
         internal Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
     }
 
     public class CompoundButton : Button
@@ -134,6 +134,6 @@ namespace Android.Widget
     {
         public ImageButton(Context context) : base(context) { }
         internal ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
     }
 }
