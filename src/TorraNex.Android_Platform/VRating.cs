@@ -53,7 +53,7 @@ namespace TorraNex.Android_Platform
         {
             // use guage image size
             Clear();
-            _iImageSizePixels = (int)CHelper.PxToDp(base.Context, ImageSizeDP, enValueType.DensityDPI);
+            _iImageSizePixels = (int)CHelper.DpToPx(base.Context, ImageSizeDP, enValueType.DensityDPI);
             addImages(GameStaticstic); // not designer friendly
             this.RequestLayout();
         }

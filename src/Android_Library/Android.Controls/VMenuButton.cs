@@ -194,7 +194,12 @@ namespace TorraNex.Android_Platform
             else if (modeH == MeasureSpecMode.Exactly)
                 iHeight = iSpecHeight;
             else
-                iHeight = _iHeightOfThisViewPX;
+            {
+                // unspecified: as tall as the caption and the image need
+                configureUsingMeasurement(iWidth, _iHeightOfThisViewPX);
+                _viewMenuButton.Measure(MeasureSpec.MakeMeasureSpec(iWidth, MeasureSpecMode.Exactly), heightMeasureSpec);
+                iHeight = _viewMenuButton.MeasuredHeight;
+            }
 
             configureUsingMeasurement(iWidth, iHeight);
 
