@@ -82,12 +82,12 @@ namespace TorraNex.Android_Platform
 		public void Populate(int RankOf5, int ImageSizeDP)
 		{
 			//Dont re-draw if we have already drawn this
-			if (_iLastRankOf5 == RankOf5)
+			if (_iLastRankOf5 == RankOf5 && _iImageSizePixels == (int)CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI))
 			{
 				return;
 			}
-			_iLastRankOf5 = RankOf5;
 			Clear();
+			_iLastRankOf5 = RankOf5;
 			_iImageSizePixels = (int)CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI);
 			addImages(RankOf5);
 			RequestLayout();
@@ -97,6 +97,7 @@ namespace TorraNex.Android_Platform
 		#region Clear
 		public void Clear()
 		{
+			_iLastRankOf5 = -1;	// the cached rank no longer matches what is shown
 			RemoveAllViews();
 		}
 		#endregion

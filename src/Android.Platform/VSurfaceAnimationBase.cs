@@ -166,6 +166,10 @@ namespace TorraNex.Android_Platform
 					try
 					{
 						canvas = _holder.LockCanvas(); //surface holder is now locked
+						if (canvas == null)
+						{
+							break; //no surface (not yet created or destroyed): end here so CleanUp runs
+						}
 						OnSurfaceDraw(canvas);
 					}
 					finally
@@ -211,8 +215,8 @@ namespace TorraNex.Android_Platform
 
 		void resetDirection()
 		{
-			_fDX = _rnd.Next(-1, 1);
-			_fDY = _rnd.Next(-1, 1);
+			_fDX = _rnd.Next(-1, 2);
+			_fDY = _rnd.Next(-1, 2);
 
 			if (_fDX == 0 && _fDY == 0)
 			{

@@ -105,8 +105,8 @@ namespace TorraNex.Android_Platform
 
                 int iAngle = rnd.Next(0, 360);
                 float fRandomFactor = rnd.Next(1, 100) / 100.0f;
-                dx = (float)System.Math.Cos(iAngle) * fRandomFactor;
-                dy = (float)System.Math.Sin(iAngle) * fRandomFactor;
+                dx = (float)System.Math.Cos(iAngle * System.Math.PI / 180) * fRandomFactor;
+                dy = (float)System.Math.Sin(iAngle * System.Math.PI / 180) * fRandomFactor;
             }
 
             public void Step(float fSpeedFactor, byte bAlpha)

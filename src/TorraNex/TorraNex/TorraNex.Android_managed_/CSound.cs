@@ -220,6 +220,7 @@ namespace TorraNex.Android_Platform
                     {
                         driver.PlayCompleted-=driver_PlayCompleted;
                         _dict.Remove(Sound);
+                        _dictDriverXRef.Remove(driver);
                     }
                 }
                 catch (Exception Exc)
