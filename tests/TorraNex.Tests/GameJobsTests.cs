@@ -12,7 +12,7 @@ using Xunit;
 namespace TorraNex.Tests
 {
     // Playing a game as its user does: menu New Game → actGame, then taps on the board, clues and game bar.
-    // CGameParameters' TEST CODE setters make every game Easy 3x3 (auto-validating, no Check / Reset Board).
+    // A new HOME's settings give an Easy 3x3 game (auto-validating, no Check / Reset Board).
     public class GameJobsTests : IDisposable
     {
         string _home;

@@ -98,6 +98,20 @@ namespace TorraNex.Tests
         }
 
         [Fact]
+        public void ResetBoardDismissedByBackLeavesTheGameNotBusy()
+        {
+            Assert.True(Device.Click("btnConfigureGame"));                          // Settings: Medium shows Reset Board
+            Assert.True(Device.Click("tbtnDifficultyMedium"));
+            Device.Back();
+            CEngine eng = newGame();
+            Assert.True(Device.Click("btnRestartGame"));
+            Assert.Equal("Reset Board?", Device.DialogTitle);
+            Device.Back();                                                          // neither Yes nor No
+            Assert.Null(Device.Dialog);
+            Assert.Equal(0, eng.BusyCounter);                                       // else the check hint never shows
+        }
+
+        [Fact]
         public void WrongLockIsAStrikeShownInTheBar()
         {
             CEngine eng = newGame();
