@@ -187,7 +187,7 @@ namespace TorraNex.Tests
         {
             menu();
             Assert.True(Device.Click("btnNewGame"));
-            Assert.True(Device.Click("btnRandom"));
+            Assert.True(Device.Find("btnRandom").PerformClick());                  // read before the short roll can end
             Assert.Equal("Rolling Dice...", text("tvGameNumber"));
             Assert.False(Device.Find("btnSave").Enabled);
             TestDevice.WaitFor(() => Device.Find("btnSave").Enabled, 5000);
