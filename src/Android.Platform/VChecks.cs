@@ -82,13 +82,14 @@ namespace TorraNex.Android_Platform
 		public void Populate(int RankOf5, int ImageSizeDP)
 		{
 			//Dont re-draw if we have already drawn this
-			if (_iLastRankOf5 == RankOf5 && _iImageSizePixels == (int)CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI))
+			int iImageSizePixels = (int)CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI);
+			if (_iLastRankOf5 == RankOf5 && _iImageSizePixels == iImageSizePixels)
 			{
 				return;
 			}
 			Clear();
 			_iLastRankOf5 = RankOf5;
-			_iImageSizePixels = (int)CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI);
+			_iImageSizePixels = iImageSizePixels;
 			addImages(RankOf5);
 			RequestLayout();
 		}
