@@ -667,41 +667,41 @@ namespace TorraNex.Android_Platform
             // randomize
             List<int> shuffledIndex = rnd.Randomize(indexes);
 
-            List<int> related2 = new List<int>();
-            int index1 = 0;
-            int index2 = 0;
-            List<int> currentSet = rnd.Randomize(related[shuffledIndex[index1]]);
+            List<int> chosenIDs = new List<int>();
+            int setIndex = 0;
+            int itemIndex = 0;
+            List<int> currentSet = rnd.Randomize(related[shuffledIndex[setIndex]]);
 
 
-            while (related2.Count() < iLength)
+            while (chosenIDs.Count() < iLength)
             {
 
                 // 1. check for duplicate
-                if (!related2.Contains(currentSet[index2]))
+                if (!chosenIDs.Contains(currentSet[itemIndex]))
                 {
-                    related2.Add(currentSet[index2]);
+                    chosenIDs.Add(currentSet[itemIndex]);
                 }
 
                 // if we do not have required number look for more
-                if (related2.Count() < iLength)
+                if (chosenIDs.Count() < iLength)
                 {
                     // 2. look for next item in currentSet
-                    index2++;
-                    if (index2 >= currentSet.Count())
+                    itemIndex++;
+                    if (itemIndex >= currentSet.Count())
                     {
                         // no more items in set -- new set
-                        index2 = 0;
-                        index1++;
+                        itemIndex = 0;
+                        setIndex++;
 
                         // go to next set
-                        currentSet = rnd.Randomize(related[shuffledIndex[index1]]);
+                        currentSet = rnd.Randomize(related[shuffledIndex[setIndex]]);
                     }
                 }
 
             }
 
 
-            return related2.ToArray();
+            return chosenIDs.ToArray();
         }
 
 
