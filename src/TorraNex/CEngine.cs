@@ -180,8 +180,7 @@ namespace TorraNex
                     {
                         case enDeltaType.Change:
                             {
-                                int DICat = D.DeltaValue;
-                                _matrix[D.X, D.Y, D.Z] = DICat;
+                                _matrix[D.X, D.Y, D.Z] = D.DeltaValue;
                                 _deltasTouched[D.X, D.Y] = true;
                             }
                             break;
@@ -189,8 +188,7 @@ namespace TorraNex
                         default:
                             {
                                 string sMsg = "Unhandled DeltaType of {0}";
-                                var TypeString = D.DeltaType.ToString();
-                                sMsg = string.Format(sMsg, TypeString);
+                                sMsg = string.Format(sMsg, D.DeltaType.ToString());
                                 CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
@@ -210,8 +208,7 @@ namespace TorraNex
                     for (int y = 0; y < _ySize; y++) {
                         for (int i = 0; i < _iNoOfImages; i++) {
                             {
-                                int Val = _matrix[x, y, i];
-                                lstState.Add(new CState(x, y, i, Val));
+                                lstState.Add(new CState(x, y, i, _matrix[x, y, i]));
                                 }
                         }
                     }
@@ -324,8 +321,7 @@ namespace TorraNex
                         default:
                             {
                                 string sMsg = "Unhandled DeltaType of {0}";
-                                var TypeString = D.DeltaType.ToString();
-                                sMsg = string.Format(sMsg, TypeString);
+                                sMsg = string.Format(sMsg, D.DeltaType.ToString());
                                 CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
@@ -436,8 +432,7 @@ namespace TorraNex
                         default:
                             {
                                 string sMsg = "Unhandled DeltaType of {0}";
-                                var TypeString = D.DeltaType.ToString();
-                                sMsg = string.Format(sMsg, TypeString);
+                                sMsg = string.Format(sMsg, D.DeltaType.ToString());
                                 CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
@@ -451,8 +446,7 @@ namespace TorraNex
                 int iIndex = 0;
                 foreach (CRule rule in _eng.Rules)
                 {
-                    CState state = new CState(iIndex, (rule.IsPruned ? 1 : 0));
-                    lstStates.Add(state);
+                    lstStates.Add(new CState(iIndex, (rule.IsPruned ? 1 : 0)));
                     iIndex++;
                 }
                 return lstStates;
