@@ -1716,8 +1716,7 @@ namespace TorraNex
             pruneRulesLevelTwo();
             swapRuleImagesWithCategories();
             
-            var lstRulesRandomized = _rnd.Randomize(Rules.ToArray());
-            Rules = lstRulesRandomized;
+            Rules = _rnd.Randomize(Rules.ToArray());
 
             configureCanidateLists();
 
@@ -2038,8 +2037,7 @@ namespace TorraNex
                     // Create a template of the entire board.
                     foreach (var rule in lstOrderedRules)
                     {
-                        int result = rule.SetRuleToTemplate(bTemplate);
-                        if (result == 0)
+                        if (rule.SetRuleToTemplate(bTemplate) == 0)
                         {
                             if (lstRulesToBeDeleted.Contains(rule) == false)
                             {
@@ -2086,8 +2084,7 @@ namespace TorraNex
         void pruneRulesLevelTwo()
         {
             RulesToBuy.Clear();
-            var SolveEngine = new CSolveEngine(this);
-            SolveEngine.RemoveNonesentialRules();
+            new CSolveEngine(this).RemoveNonesentialRules();
         }
 
 
@@ -2190,13 +2187,11 @@ namespace TorraNex
 
                 if (lstValidRules.Count() > 0)
                 {
-                    CRuleCategory wRule = _rnd.RandomChoice(lstValidRules.ToArray());
-                    lstRulesApplied.Add(wRule);
+                    lstRulesApplied.Add(_rnd.RandomChoice(lstValidRules.ToArray()));
                 }
                 else if (lstValidTraits.Count() > 0)
                 {
-                    CRuleCategory wRule = _rnd.RandomChoice(lstValidTraits.ToArray());
-                    lstRulesApplied.Add(wRule);
+                    lstRulesApplied.Add(_rnd.RandomChoice(lstValidTraits.ToArray()));
                 }
             }
 
