@@ -2508,8 +2508,7 @@ namespace TorraNex
             for (int i = 0; i < iNoOfRules; i++)
             {
                 string sOpKeyPrefix = string.Format(KeyPrefix + KEY_RULE_TEMPLATE, i);
-                CRule rule = new CRule(sOpKeyPrefix, Bundle);
-                Rules.Add(rule);
+                Rules.Add(new CRule(sOpKeyPrefix, Bundle));
             }
 
             int iNoOfRulesToBuy = Bundle.GetInt(KeyPrefix + KEY_NO_OF_RULES_TO_BUY);
