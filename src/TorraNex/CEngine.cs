@@ -936,10 +936,10 @@ namespace TorraNex
                     var pos = new CPos(x, y);
                     if (IsStartingImage(pos) == false && IsLocked(pos))
                     {
-                        int PlayerID = PlayPuzzle[x, y];
-                        if (lstImageIDs.Contains(PlayerID))
+                        int PlayImageID = PlayPuzzle[x, y];
+                        if (lstImageIDs.Contains(PlayImageID))
                         {
-                            lstImageIDs.Remove(PlayerID);
+                            lstImageIDs.Remove(PlayImageID);
                         }
                     }
                 }
