@@ -1932,7 +1932,7 @@ namespace TorraNex
                     rules.Add(rule);
                 }
             }
-            foreach (CRule rule in getPruneFor_LeftOrRightOf_NotSameRow())
+            foreach (CRule rule in getPruneFor_AboveOrBelowOf_NotSameRow())
             {
                 if (rules.Contains(rule) == false)
                 {
@@ -1995,7 +1995,7 @@ namespace TorraNex
         }
 
 
-        IEnumerable<CRule> getPruneFor_LeftOrRightOf_NotSameRow()
+        IEnumerable<CRule> getPruneFor_AboveOrBelowOf_NotSameRow()
         {
             var qAboveOrBelowOf = (from rule in Rules
                                    where rule.RuleType == CRule.enRuleType.A_AboveOf_B
