@@ -180,8 +180,7 @@ namespace TorraNex
                     {
                         case enDeltaType.Change:
                             {
-                                int DICat = D.DeltaValue;
-                                _matrix[D.X, D.Y, D.Z] = DICat;
+                                _matrix[D.X, D.Y, D.Z] = D.DeltaValue;
                                 _deltasTouched[D.X, D.Y] = true;
                             }
                             break;
@@ -189,8 +188,7 @@ namespace TorraNex
                         default:
                             {
                                 string sMsg = "Unhandled DeltaType of {0}";
-                                var TypeString = D.DeltaType.ToString();
-                                sMsg = string.Format(sMsg, TypeString);
+                                sMsg = string.Format(sMsg, D.DeltaType.ToString());
                                 CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
@@ -210,8 +208,7 @@ namespace TorraNex
                     for (int y = 0; y < _ySize; y++) {
                         for (int i = 0; i < _iNoOfImages; i++) {
                             {
-                                int Val = _matrix[x, y, i];
-                                lstState.Add(new CState(x, y, i, Val));
+                                lstState.Add(new CState(x, y, i, _matrix[x, y, i]));
                                 }
                         }
                     }
@@ -324,8 +321,7 @@ namespace TorraNex
                         default:
                             {
                                 string sMsg = "Unhandled DeltaType of {0}";
-                                var TypeString = D.DeltaType.ToString();
-                                sMsg = string.Format(sMsg, TypeString);
+                                sMsg = string.Format(sMsg, D.DeltaType.ToString());
                                 CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
@@ -436,8 +432,7 @@ namespace TorraNex
                         default:
                             {
                                 string sMsg = "Unhandled DeltaType of {0}";
-                                var TypeString = D.DeltaType.ToString();
-                                sMsg = string.Format(sMsg, TypeString);
+                                sMsg = string.Format(sMsg, D.DeltaType.ToString());
                                 CCommon.LogError(sMsg);
                                 throw new Exception(sMsg);
                             }
@@ -451,8 +446,7 @@ namespace TorraNex
                 int iIndex = 0;
                 foreach (CRule rule in _eng.Rules)
                 {
-                    CState state = new CState(iIndex, (rule.IsPruned ? 1 : 0));
-                    lstStates.Add(state);
+                    lstStates.Add(new CState(iIndex, (rule.IsPruned ? 1 : 0)));
                     iIndex++;
                 }
                 return lstStates;
@@ -942,10 +936,10 @@ namespace TorraNex
                     var pos = new CPos(x, y);
                     if (IsStartingImage(pos) == false && IsLocked(pos))
                     {
-                        int PlayerID = PlayPuzzle[x, y];
-                        if (lstImageIDs.Contains(PlayerID))
+                        int PlayImageID = PlayPuzzle[x, y];
+                        if (lstImageIDs.Contains(PlayImageID))
                         {
-                            lstImageIDs.Remove(PlayerID);
+                            lstImageIDs.Remove(PlayImageID);
                         }
                     }
                 }
@@ -1722,8 +1716,7 @@ namespace TorraNex
             pruneRulesLevelTwo();
             swapRuleImagesWithCategories();
             
-            var lstRulesRandomized = _rnd.Randomize(Rules.ToArray());
-            Rules = lstRulesRandomized;
+            Rules = _rnd.Randomize(Rules.ToArray());
 
             configureCanidateLists();
 
@@ -1939,7 +1932,7 @@ namespace TorraNex
                     rules.Add(rule);
                 }
             }
-            foreach (CRule rule in getPruneFor_LeftOrRightOf_NotSameRow())
+            foreach (CRule rule in getPruneFor_AboveOrBelowOf_NotSameRow())
             {
                 if (rules.Contains(rule) == false)
                 {
@@ -2002,7 +1995,7 @@ namespace TorraNex
         }
 
 
-        IEnumerable<CRule> getPruneFor_LeftOrRightOf_NotSameRow()
+        IEnumerable<CRule> getPruneFor_AboveOrBelowOf_NotSameRow()
         {
             var qAboveOrBelowOf = (from rule in Rules
                                    where rule.RuleType == CRule.enRuleType.A_AboveOf_B
@@ -2044,8 +2037,7 @@ namespace TorraNex
                     // Create a template of the entire board.
                     foreach (var rule in lstOrderedRules)
                     {
-                        int result = rule.SetRuleToTemplate(bTemplate);
-                        if (result == 0)
+                        if (rule.SetRuleToTemplate(bTemplate) == 0)
                         {
                             if (lstRulesToBeDeleted.Contains(rule) == false)
                             {
@@ -2092,8 +2084,7 @@ namespace TorraNex
         void pruneRulesLevelTwo()
         {
             RulesToBuy.Clear();
-            var SolveEngine = new CSolveEngine(this);
-            SolveEngine.RemoveNonesentialRules();
+            new CSolveEngine(this).RemoveNonesentialRules();
         }
 
 
@@ -2196,13 +2187,11 @@ namespace TorraNex
 
                 if (lstValidRules.Count() > 0)
                 {
-                    CRuleCategory wRule = _rnd.RandomChoice(lstValidRules.ToArray());
-                    lstRulesApplied.Add(wRule);
+                    lstRulesApplied.Add(_rnd.RandomChoice(lstValidRules.ToArray()));
                 }
                 else if (lstValidTraits.Count() > 0)
                 {
-                    CRuleCategory wRule = _rnd.RandomChoice(lstValidTraits.ToArray());
-                    lstRulesApplied.Add(wRule);
+                    lstRulesApplied.Add(_rnd.RandomChoice(lstValidTraits.ToArray()));
                 }
             }
 
@@ -2519,8 +2508,7 @@ namespace TorraNex
             for (int i = 0; i < iNoOfRules; i++)
             {
                 string sOpKeyPrefix = string.Format(KeyPrefix + KEY_RULE_TEMPLATE, i);
-                CRule rule = new CRule(sOpKeyPrefix, Bundle);
-                Rules.Add(rule);
+                Rules.Add(new CRule(sOpKeyPrefix, Bundle));
             }
 
             int iNoOfRulesToBuy = Bundle.GetInt(KeyPrefix + KEY_NO_OF_RULES_TO_BUY);
