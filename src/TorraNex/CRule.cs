@@ -642,8 +642,7 @@ namespace TorraNex
 
         public void Load(string KeyPrefix, IBundleAgent Bundle)
         {
-            int nRuleType = Bundle.GetInt(KeyPrefix + KEY_RULETYPE);
-            RuleType = (enRuleType)nRuleType;
+            RuleType = (enRuleType)Bundle.GetInt(KeyPrefix + KEY_RULETYPE);
             ImageA = new CImageInfo(KeyPrefix + KEY_IMAGEA, Bundle);
             ImageB = new CImageInfo(KeyPrefix + KEY_IMAGEB, Bundle);
             IsPruned = Bundle.GetBool(KeyPrefix + KEY_ISPRUNED, false);
