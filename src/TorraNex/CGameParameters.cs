@@ -134,8 +134,7 @@ namespace TorraNex {
         {
             get
             {
-                CGameNumber gameNumber = new CGameNumber(this);
-                return gameNumber.GameNumber;
+                return new CGameNumber(this).GameNumber;
             }
         }
 
@@ -188,8 +187,7 @@ namespace TorraNex {
         /// If the seed has previously been set, create a new random seed - this will always change the puzzle
         /// </summary>
         public void ResetSeed() {
-            Random r = new Random();
-            GameSeed = CGameNumber.GetRandomGameSeed(r);
+            GameSeed = CGameNumber.GetRandomGameSeed(new Random());
         }
 
         public void Save(string KeyPrefix, IBundleAgent Bundle) {
@@ -206,8 +204,7 @@ namespace TorraNex {
 
         public void Load(string KeyPrefix, IBundleAgent Bundle) {
             GameSeed = Bundle.GetInt(KeyPrefix + KEY_GAME_SEED, 0);
-            int iDifficulty = Bundle.GetInt(KeyPrefix + KEY_DIFFICULTY, (int)enDifficulty.Easy);
-            Difficulty = (enDifficulty)iDifficulty;
+            Difficulty = (enDifficulty)Bundle.GetInt(KeyPrefix + KEY_DIFFICULTY, (int)enDifficulty.Easy);
             XSize = Bundle.GetInt(KeyPrefix + KEY_XSIZE, 3);
             YSize = Bundle.GetInt(KeyPrefix + KEY_YSIZE, 3);
 
