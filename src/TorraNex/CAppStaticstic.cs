@@ -220,8 +220,7 @@ namespace TorraNex
 
             foreach (CAppDifficultyStaticstic ads in _dict.Values)
             {
-                CAppGridStaticstic ags = ads.GetAppGridStatisctic(iXSize, iYSize);
-                ret.Combine(ags);
+                ret.Combine(ads.GetAppGridStatisctic(iXSize, iYSize));
             }
 
             return ret;
