@@ -172,8 +172,7 @@ namespace TorraNex
                         BestPerfectGameTime = new CLatestBestTimes.CInfo(GameStaticstic.GameEnded, GameStaticstic.AccumitiveTimePlayed);
                     }
 
-                    CLatestBestTimes.CInfo info = new CLatestBestTimes.CInfo(GameStaticstic.GameEnded, GameStaticstic.AccumitiveTimePlayed);
-                    _lbt.ApplyCanidate(info);
+                    _lbt.ApplyCanidate(new CLatestBestTimes.CInfo(GameStaticstic.GameEnded, GameStaticstic.AccumitiveTimePlayed));
 
                     LastPerfectWin = GameStaticstic.GameEnded;
                 }
@@ -392,8 +391,7 @@ namespace TorraNex
             FirstGameWin = Bundle.GetDateTime(prefix + KEY_FIRST_WIN_GAME, CAchievementsManager.NO_VALUE);
             LastCompletedGame = Bundle.GetDateTime(prefix + KEY_LAST_COMPLETED_GAME, CAchievementsManager.NO_VALUE);
             FirstCompletedPerfectGame = Bundle.GetDateTime(prefix + KEY_FIRST_COMPLETED_PERFECT_GAME, CAchievementsManager.NO_VALUE);
-            long TotalTicks = Bundle.GetLong(prefix + KEY_TOTAL_TIME_PLAYED, 0);
-            TotalTimePlayed = new TimeSpan(TotalTicks);
+            TotalTimePlayed = new TimeSpan(Bundle.GetLong(prefix + KEY_TOTAL_TIME_PLAYED, 0));
 
             WinsInARow = Bundle.GetInt(prefix + KEY_GAMES_WON_IN_A_ROW_COUNT, 0);
             PerfectWinsInARow = Bundle.GetInt(prefix + KEY_PERFECT_GAMES_WON_IN_A_ROW_COUNT, 0);
@@ -408,8 +406,7 @@ namespace TorraNex
             for (int i = 0; i < count; i++)
             {
                 string key = prefix + string.Format(KEY_RECIENT_GAME_HISTORY_TEMPLATE, i);
-                bool IsWin = Bundle.GetBool(key);
-                _lstRecientCompletedGames.Add(IsWin);
+                _lstRecientCompletedGames.Add(Bundle.GetBool(key));
             }
 
             _lbt.Load(prefix, Bundle);
