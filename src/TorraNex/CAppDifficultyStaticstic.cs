@@ -351,24 +351,24 @@ namespace TorraNex
         {
             get
             {
-                DateTime MinValue = DateTime.MaxValue;
+                DateTime earliest = DateTime.MaxValue;
                 foreach (CAppGridStaticstic val in _dict.Values)
                 {
-                    if (val.FirstCompletedGame.CompareTo(MinValue) < 0)
+                    if (val.FirstCompletedGame.CompareTo(earliest) < 0)
                     {
                         if (val.FirstCompletedGame.CompareTo(CAchievementsManager.NO_VALUE) != 0)
                         {
-                            MinValue = val.FirstCompletedGame;
+                            earliest = val.FirstCompletedGame;
                         }
                     }
                 }
 
-                if (MinValue.CompareTo(DateTime.MaxValue) == 0)
+                if (earliest.CompareTo(DateTime.MaxValue) == 0)
                 {
-                    MinValue = CAchievementsManager.NO_VALUE;
+                    earliest = CAchievementsManager.NO_VALUE;
                 }
 
-                return MinValue;
+                return earliest;
             }
         }
 
@@ -376,24 +376,24 @@ namespace TorraNex
         {
             get
             {
-                DateTime MinValue = DateTime.MaxValue;
+                DateTime earliest = DateTime.MaxValue;
                 foreach (CAppGridStaticstic val in _dict.Values)
                 {
-                    if (val.FirstGameWin.CompareTo(MinValue) < 0)
+                    if (val.FirstGameWin.CompareTo(earliest) < 0)
                     {
                         if (val.FirstGameWin.CompareTo(CAchievementsManager.NO_VALUE) != 0)
                         {
-                            MinValue = val.FirstGameWin;
+                            earliest = val.FirstGameWin;
                         }
                     }
                 }
 
-                if (MinValue.CompareTo(DateTime.MaxValue) == 0)
+                if (earliest.CompareTo(DateTime.MaxValue) == 0)
                 {
-                    MinValue = CAchievementsManager.NO_VALUE;
+                    earliest = CAchievementsManager.NO_VALUE;
                 }
 
-                return MinValue;
+                return earliest;
             }
         }
 
@@ -401,24 +401,24 @@ namespace TorraNex
         {
             get
             {
-                DateTime MaxValue = DateTime.MinValue;
+                DateTime latest = DateTime.MinValue;
                 foreach (CAppGridStaticstic val in _dict.Values)
                 {
-                    if (val.LastCompletedGame.CompareTo(MaxValue) > 0)
+                    if (val.LastCompletedGame.CompareTo(latest) > 0)
                     {
                         if (val.LastCompletedGame.CompareTo(CAchievementsManager.NO_VALUE) != 0)
                         {
-                            MaxValue = val.LastCompletedGame;
+                            latest = val.LastCompletedGame;
                         }
                     }
                 }
 
-                if (MaxValue.CompareTo(DateTime.MinValue) == 0)
+                if (latest.CompareTo(DateTime.MinValue) == 0)
                 {
-                    MaxValue = CAchievementsManager.NO_VALUE;
+                    latest = CAchievementsManager.NO_VALUE;
                 }
 
-                return MaxValue;
+                return latest;
             }
         }
 
@@ -426,24 +426,24 @@ namespace TorraNex
         {
             get
             {
-                DateTime MinValue = DateTime.MaxValue;
+                DateTime earliest = DateTime.MaxValue;
                 foreach (CAppGridStaticstic val in _dict.Values)
                 {
-                    if (val.FirstCompletedPerfectGame.CompareTo(MinValue) < 0)
+                    if (val.FirstCompletedPerfectGame.CompareTo(earliest) < 0)
                     {
                         if (val.FirstCompletedPerfectGame.CompareTo(CAchievementsManager.NO_VALUE) != 0)
                         {
-                            MinValue = val.FirstCompletedPerfectGame;
+                            earliest = val.FirstCompletedPerfectGame;
                         }
                     }
                 }
 
-                if (MinValue.CompareTo(DateTime.MaxValue) == 0)
+                if (earliest.CompareTo(DateTime.MaxValue) == 0)
                 {
-                    MinValue = CAchievementsManager.NO_VALUE;
+                    earliest = CAchievementsManager.NO_VALUE;
                 }
 
-                return MinValue;
+                return earliest;
             }
         }
 
