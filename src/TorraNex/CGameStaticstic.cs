@@ -128,8 +128,7 @@ namespace TorraNex {
 			Bundle.PutInt(KeyPrefix + KEY_NO_OF_IMAGES_LOCKED_BY_PLAYER, this.NoOfImagesLockedByPlayer);
 			Bundle.PutInt(KeyPrefix + KEY_GAME_STATUS, (int)this.GameStatus);
 
-			int i = Android_Platform.CImageCategories.ImageIdToStorageIndex(this.FirstLockedImageID);
-			Bundle.PutInt(KeyPrefix + KEY_FIRST_LOCKED_IMAGE_INDEX, i);
+			Bundle.PutInt(KeyPrefix + KEY_FIRST_LOCKED_IMAGE_INDEX, Android_Platform.CImageCategories.ImageIdToStorageIndex(this.FirstLockedImageID));
 		}
 
 		public void Load(string KeyPrefix, IBundleAgent Bundle) {
@@ -142,8 +141,7 @@ namespace TorraNex {
 			this.NoOfImagesLockedByPlayer = Bundle.GetInt(KeyPrefix + KEY_NO_OF_IMAGES_LOCKED_BY_PLAYER);
 			this.GameStatus = (enGameStatus)Bundle.GetInt(KeyPrefix + KEY_GAME_STATUS);
 
-			int i = Bundle.GetInt(KeyPrefix + KEY_FIRST_LOCKED_IMAGE_INDEX, CGameStaticstic.NOT_ASSIGNED);
-			this.FirstLockedImageID = Android_Platform.CImageCategories.StorageIndexToImageId(i);
+			this.FirstLockedImageID = Android_Platform.CImageCategories.StorageIndexToImageId(Bundle.GetInt(KeyPrefix + KEY_FIRST_LOCKED_IMAGE_INDEX, CGameStaticstic.NOT_ASSIGNED));
 		}
 
 		int calcScore(int iNoOfImagesLockedByPlayer, int iNoOfStrikes, int iNoOfExtraChecks, bool bWithBonus) {
@@ -162,7 +160,6 @@ namespace TorraNex {
 
 		public int CalcScore(CGameParameters GameParameters, int iNoOfImagesLockedByPlayer, int iNoOfStrikes, int iNoOfExtraChecks, bool bWithBonus) {
 			double fResult;
-			fResult = 0.0;
 			fResult = iNoOfImagesLockedByPlayer * CELL_VALUE;
 			double fCellCost = CGameStaticstic.StrikeCost(GameParameters);
 			double fCheckPointCost = CGameStaticstic.CheckCost(GameParameters);
@@ -179,9 +176,7 @@ namespace TorraNex {
 			fResult = (int)Math.Max((GameParameters.DifficultyFactor * fResult), 0);
 			fResult = CGameStaticstic.roundUpTo(fResult);
 			if (bWithBonus) {
-				double fBonus;
-				fBonus = this.BonusPoints(GameParameters, iNoOfStrikes, iNoOfExtraChecks);
-				fResult += fBonus;
+				fResult += this.BonusPoints(GameParameters, iNoOfStrikes, iNoOfExtraChecks);
 			}
 			// round to the nearest integer
 			return (int)Math.Round(fResult);
@@ -222,9 +217,9 @@ namespace TorraNex {
 				return 0;
 			int iMaxBonusPoints;
 			iMaxBonusPoints = CGameStaticstic.MaxBonusPoints(GameParameters);
-			int bonusEndsAt;
-			bonusEndsAt = Math.Max((int)Math.Floor(this.AccumitiveTimePlayed.TotalSeconds) - CGameStaticstic.MaxBonusBeginsAtSeconds(GameParameters), 0);
-			return Math.Max(iMaxBonusPoints - bonusEndsAt, 0);
+			int iSecondsPastMaxBonus;
+			iSecondsPastMaxBonus = Math.Max((int)Math.Floor(this.AccumitiveTimePlayed.TotalSeconds) - CGameStaticstic.MaxBonusBeginsAtSeconds(GameParameters), 0);
+			return Math.Max(iMaxBonusPoints - iSecondsPastMaxBonus, 0);
 		}
 
 		public int CalcRating(int BestRating) {
@@ -303,9 +298,7 @@ namespace TorraNex {
 					this._dtClockAtLastTick = DateTime.Now;
 				}
 
-				TimeSpan t;
-				t = this._dtClockAtLastTick.Subtract(this._dtClockStarted);
-				this.AccumitiveTimePlayed += t;
+				this.AccumitiveTimePlayed += this._dtClockAtLastTick.Subtract(this._dtClockStarted);
 				this.AccumitiveTimePlayed = new TimeSpan(this.AccumitiveTimePlayed.Hours, this.AccumitiveTimePlayed.Minutes, this.AccumitiveTimePlayed.Seconds);
 				this.On_GameClockStateChanged(enClockState.Stopped);
 			}
@@ -319,9 +312,7 @@ namespace TorraNex {
 			TimeSpan t;
 			t = this._dtClockAtLastTick.Subtract(this._dtClockStarted);
 			t += this.AccumitiveTimePlayed;
-			TimeSpan td;
-			td = new TimeSpan(t.Hours, t.Minutes, t.Seconds);
-			this.On_GameClockTicked(td);
+			this.On_GameClockTicked(new TimeSpan(t.Hours, t.Minutes, t.Seconds));
 		}
 
 	}
