@@ -40,8 +40,7 @@ namespace TorraNex {
 				this.GameStatistics = new List<CGameStaticstic>();
 				iNoOfEntries = this._fsa.GetInt(KEY_COUNT, 0);
 				for (int i = 0; i < iNoOfEntries; i++) {
-					var gs = new CGameStaticstic(String.Format(KEY_TEMPLATE, i), this._fsa);
-					this.GameStatistics.Add(gs);
+					this.GameStatistics.Add(new CGameStaticstic(String.Format(KEY_TEMPLATE, i), this._fsa));
 				}
 			} catch (Exception e) {
 				CCommon.LogError("CHistoryManager.Load()", e, false);
@@ -64,7 +63,7 @@ namespace TorraNex {
 
 			int howMany;
 			int ptsExtra;
-			int[] oStrikes;
+			int[] sizes;
 
 			switch (Special) {
 				case CSpecials.enSpecial.AddTenRandomEasyWins:
@@ -73,7 +72,7 @@ namespace TorraNex {
 				case CSpecials.enSpecial.AddTenRandomLudicrousWins:
 					howMany = 10;
 					ptsExtra = -1;
-					oStrikes = new int[] { 3, 4, 5 };
+					sizes = new int[] { 3, 4, 5 };
 					break;
 				case CSpecials.enSpecial.AddOneRandomEasyWin:
 				case CSpecials.enSpecial.AddOneRandomMediumWin:
@@ -81,22 +80,22 @@ namespace TorraNex {
 				case CSpecials.enSpecial.AddOneRandomLudicrousWin:
 					howMany = 1;
 					ptsExtra = -1;
-					oStrikes = new int[] { 3, 4, 5 };
+					sizes = new int[] { 3, 4, 5 };
 					break;
 				case CSpecials.enSpecial.ForVideo:
 					howMany = 10;
 					ptsExtra = -1;
-					oStrikes = new int[] { 3 };
+					sizes = new int[] { 3 };
 					break;
 				case CSpecials.enSpecial.ClearAllHistory:
 					howMany = 0;
 					ptsExtra = 0;
-					oStrikes = new int[] { 3 };
+					sizes = new int[] { 3 };
 					break;
 				default:
 					howMany = CHistoryManager.MAX_STATS_PER_CATEGORY;
 					ptsExtra = 0;
-					oStrikes = new int[] { 3 };
+					sizes = new int[] { 3 };
 					break;
 			}
 
@@ -131,7 +130,7 @@ namespace TorraNex {
 			}
 
 			foreach (CGameParameters.enDifficulty d in diff_values) {
-				foreach (int size in oStrikes) {
+				foreach (int size in sizes) {
 					for (int i = 0; i < howMany; i++) {
 						int iGameSeed = (int)rnd.Next(0, 10000000);
 						CGameParameters.enImageCategory cat = cat_values[rnd.Next(0, cat_values.Length)];
@@ -146,13 +145,13 @@ namespace TorraNex {
 						var ds = new CGameStaticstic(gp);
 						ds.FirstLockedImageID = this.getRandomImageID(rnd, gp);
 
-						int yeay = 2012;
+						int year = 2012;
 						int month = (int)rnd.Next(1, 13);
 						int mday = (int)rnd.Next(1, 29);
 						int hs = (int)rnd.Next(1, 13);
 						int ms = (int)rnd.Next(0, 60);
 						int ss = (int)rnd.Next(0, 60);
-						ds.GameStarted = new DateTime(yeay, month, mday, hs, ms, ss);
+						ds.GameStarted = new DateTime(year, month, mday, hs, ms, ss);
 
 						ds.GameEnded = ds.GameStarted.AddMinutes(rnd.Next(45, 56));
 						ds.AccumitiveTimePlayed = ds.GameEnded - ds.GameStarted;
