@@ -68,7 +68,7 @@ namespace TorraNex
             {
                 sk = KeyPrefix + KEY_BEST_DATETIME;
                 Bundle.PutLong(sk, this.Best.DateTimeCompleted.Ticks);
-                sk = sk = KeyPrefix + KEY_BEST_ELAPSED;
+                sk = KeyPrefix + KEY_BEST_ELAPSED;
                 Bundle.PutLong(sk, this.Best.Elapsed.Ticks);
             }
         }
@@ -101,7 +101,7 @@ namespace TorraNex
             if (l > 0)
             {
                 DateTime dtDate = new DateTime(l);
-                sk = sk = KeyPrefix + KEY_BEST_ELAPSED;
+                sk = KeyPrefix + KEY_BEST_ELAPSED;
                 TimeSpan tsValue = new TimeSpan(Bundle.GetLong(sk, 0));
                 this.Best = new CInfo(dtDate, tsValue);
             }
