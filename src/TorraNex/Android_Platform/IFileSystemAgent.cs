@@ -90,11 +90,11 @@ namespace TorraNex.Android_Platform
                 {
                     // Read one entry per line
                     line = sr.ReadLine();
-                    String[] s1 = line.Split(DELIMITER, 2);
-                    if (s1.Length == 2)
+                    String[] parts = line.Split(DELIMITER, 2);
+                    if (parts.Length == 2)
                     {
-                        string key = s1[0];
-                        string val = s1[1];
+                        string key = parts[0];
+                        string val = parts[1];
                         if (_dict.ContainsKey(key))
                         {
                             _dict.Remove(key);
