@@ -117,8 +117,7 @@ namespace TorraNex.Android_Platform
             int[] intArray = _bundle.GetIntArray(Key);            
             try
             {
-                DateTime dt = new DateTime(intArray[0], intArray[1], intArray[2], intArray[3], intArray[4], intArray[5]);
-                return dt;
+                return new DateTime(intArray[0], intArray[1], intArray[2], intArray[3], intArray[4], intArray[5]);
             }
             catch (Exception ex)
             {
