@@ -71,8 +71,7 @@ namespace TorraNex.Android_Platform
 
     public static void SetDefaultOrientation(Android.App.Activity Activity)
     {
-      bool OlderDevice = CPlatform.IsOlderDevice();
-      if (OlderDevice) { Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait; }
+      if (CPlatform.IsOlderDevice()) { Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait; }
       else { Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.SensorPortrait; }
     }
 
@@ -147,8 +146,8 @@ namespace TorraNex.Android_Platform
       int result = 0;
       switch (ValueType)
       {
-        case enSide.Width: result = (int)(di.WidthPixels - Trim); break;
-        case enSide.Height: result = (int)(di.HeightPixels - Trim); break;
+        case enSide.Width: result = di.WidthPixels - Trim; break;
+        case enSide.Height: result = di.HeightPixels - Trim; break;
       }
 
       result = (result - ( MarginBetweenEachUnitPX * (NumberOfItems+1) ) - (MarginOfParentContainerPX * 2) ) / NumberOfItems;
