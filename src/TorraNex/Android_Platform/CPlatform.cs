@@ -24,8 +24,8 @@ namespace TorraNex.Android_Platform
       di.Orentation = enOrentation.Undefined;
       di.ScaleDensity = dm.ScaledDensity;
       di.DensityDPI = dm.Density;
-      di.ScaledVirtualScreenWidth = (float)(di.WidthPixels / 600d);
-      di.ScaledVirtualScreenHeight = (float)(di.HeightPixels / 1024d);
+      di.ScaledVirtualScreenWidth = (float)(di.WidthPixels / (double)SDisplayInfo.VIRTUAL_SCREEN_WIDTH);
+      di.ScaledVirtualScreenHeight = (float)(di.HeightPixels / (double)SDisplayInfo.VIRTUAL_SCREEN_HEIGHT);
 
       //dynamically get the best scale for the current device
       var scale = ((float)Math.Sqrt((double)(dm.HeightPixels * dm.WidthPixels))) / 640f;
