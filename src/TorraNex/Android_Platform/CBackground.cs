@@ -150,8 +150,7 @@ namespace TorraNex.Android_Platform
         protected bool IsCanceled()
         {
             Thread t = Thread.CurrentThread;
-            bool b = _thread != t;
-            return b;
+            return _thread != t;
         }
 
         public void Dispose()
