@@ -52,8 +52,7 @@ namespace TorraNex.Android_Platform
 
         protected void On_RaiseProgressEvent(object progress)
         {
-            JavaObject<object> jaop = new JavaObject<object>(progress);
-            this.PublishProgress(jaop);
+            this.PublishProgress(new JavaObject<object>(progress));
         }
 
         protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params)
