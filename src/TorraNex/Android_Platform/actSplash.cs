@@ -208,9 +208,9 @@ namespace TorraNex.Android_Platform
                 CHelper.SetLayoutParm(tb, iHW, iHW);
             }
 
-            using (Button butStore = FindViewById<Button>(Resource.Id.btnLikeUs))
+            using (Button butLikeUs = FindViewById<Button>(Resource.Id.btnLikeUs))
             {
-                CHelper.SetLayoutParm(butStore, iHW, iHW);
+                CHelper.SetLayoutParm(butLikeUs, iHW, iHW);
             }
             using (Button butStore = FindViewById<Button>(Resource.Id.btnStore))
             {
