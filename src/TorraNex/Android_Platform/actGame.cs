@@ -967,15 +967,13 @@ namespace TorraNex.Android_Platform
             //  Status1 - Time and Bonus Points
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus1))
             {
-                string s = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
-                tv.Text = s;
+                tv.Text = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
                 CExtensionMethods.SetFontSizeInPX(tv, fMediumFontSize);
             }
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus3))
             {
                 CExtensionMethods.SetFontSizeInPX(tv, fMediumFontSize);
-                string s = string.Format("Bonus Points: {0}", _eng.GameStaticstic.Bonus);
-                tv.Text = s;
+                tv.Text = string.Format("Bonus Points: {0}", _eng.GameStaticstic.Bonus);
             }
 
             //--------------------------------------
@@ -983,8 +981,7 @@ namespace TorraNex.Android_Platform
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus2))
             {
                 CExtensionMethods.SetFontSizeInPX(tv, fLargeFontSize);
-                string s = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
-                tv.Text = s;
+                tv.Text = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
 
             }
 
@@ -1071,8 +1068,7 @@ namespace TorraNex.Android_Platform
             //  Status1 - Time and Bonus Points
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus1))
             {
-                string s = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
-                tv.Text = s;
+                tv.Text = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
                 CExtensionMethods.SetFontSizeInPX(tv, fMediumFontSize);
                 if (bIsStrikeOut)
                 {
@@ -1086,8 +1082,7 @@ namespace TorraNex.Android_Platform
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus2))
             {
                 CExtensionMethods.SetFontSizeInPX(tv, fLargeFontSize);
-                string s = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
-                tv.Text = s;
+                tv.Text = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
                 if (bIsStrikeOut)
                 {
                     tv.Visibility = ViewStates.Gone;
@@ -2256,8 +2251,7 @@ namespace TorraNex.Android_Platform
             {
                 CAppStaticstic app = new CAppStaticstic(new CFileSystem("as.bin", true));
 
-                CAppGridStaticstic ags = app.GetAppDifficultyStaticstic(gameParameters.Difficulty).GetAppGridStatisctic(gameParameters.XSize, gameParameters.YSize);
-                return ags;
+                return app.GetAppDifficultyStaticstic(gameParameters.Difficulty).GetAppGridStatisctic(gameParameters.XSize, gameParameters.YSize);
             }
 
             private CGameStaticstic getGameHistory(CGameParameters gp)
