@@ -188,7 +188,7 @@ namespace TorraNex.Android_Platform
 
         private void addEventHandlers()
         {
-            _vGame.SizeChanged += _llGame_SizeChanged;
+            _vGame.SizeChanged += _vGame_SizeChanged;
             _vGameBar.BackButtonPressed += _vGameBar_BackButtonPressed;
             _vGameBar.VerifyButtonPressed += _vGameBar_VerifyButtonPressed;
             _vGameBar.HelpPressed += _vGameBar_HelpPressed;
@@ -239,7 +239,7 @@ namespace TorraNex.Android_Platform
             {
                 if (_vGame != null)
                 {
-                    _vGame.SizeChanged -= _llGame_SizeChanged;
+                    _vGame.SizeChanged -= _vGame_SizeChanged;
                 }
 
                 if (_vGameBar != null)
@@ -1631,7 +1631,7 @@ namespace TorraNex.Android_Platform
         #endregion // Undo/Redo
         #region Event Handlers
 
-        private void _llGame_SizeChanged(object sender, int width, int height)
+        private void _vGame_SizeChanged(object sender, int width, int height)
         {
             SDisplayInfo di = CCommon.GetDisplayInfo(WindowManager);
             int iXSize = _eng != null ? _eng.XSize : 4;
