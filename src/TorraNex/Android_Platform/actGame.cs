@@ -1044,7 +1044,7 @@ namespace TorraNex.Android_Platform
 
             //--------------------------------------
             //  Constantats
-            int PADDING_FOR_USEABLE_AREA = (int)Math.Round(_di.WidthPixels / 8.0);
+            int iEndGameTypeFontSize = (int)Math.Round(_di.WidthPixels / 8.0);
 
             //--------------------------------------
             //  Font sizes
@@ -1061,7 +1061,7 @@ namespace TorraNex.Android_Platform
             //  EndOoGameType
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvEndGameType))
             {
-                CExtensionMethods.SetFontSizeInPX(tv, PADDING_FOR_USEABLE_AREA);
+                CExtensionMethods.SetFontSizeInPX(tv, iEndGameTypeFontSize);
             }
 
             //--------------------------------------
