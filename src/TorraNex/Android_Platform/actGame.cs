@@ -188,7 +188,7 @@ namespace TorraNex.Android_Platform
 
         private void addEventHandlers()
         {
-            _vGame.SizeChanged += _llGame_SizeChanged;
+            _vGame.SizeChanged += _vGame_SizeChanged;
             _vGameBar.BackButtonPressed += _vGameBar_BackButtonPressed;
             _vGameBar.VerifyButtonPressed += _vGameBar_VerifyButtonPressed;
             _vGameBar.HelpPressed += _vGameBar_HelpPressed;
@@ -239,7 +239,7 @@ namespace TorraNex.Android_Platform
             {
                 if (_vGame != null)
                 {
-                    _vGame.SizeChanged -= _llGame_SizeChanged;
+                    _vGame.SizeChanged -= _vGame_SizeChanged;
                 }
 
                 if (_vGameBar != null)
@@ -967,15 +967,13 @@ namespace TorraNex.Android_Platform
             //  Status1 - Time and Bonus Points
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus1))
             {
-                string s = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
-                tv.Text = s;
+                tv.Text = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
                 CExtensionMethods.SetFontSizeInPX(tv, fMediumFontSize);
             }
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus3))
             {
                 CExtensionMethods.SetFontSizeInPX(tv, fMediumFontSize);
-                string s = string.Format("Bonus Points: {0}", _eng.GameStaticstic.Bonus);
-                tv.Text = s;
+                tv.Text = string.Format("Bonus Points: {0}", _eng.GameStaticstic.Bonus);
             }
 
             //--------------------------------------
@@ -983,8 +981,7 @@ namespace TorraNex.Android_Platform
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus2))
             {
                 CExtensionMethods.SetFontSizeInPX(tv, fLargeFontSize);
-                string s = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
-                tv.Text = s;
+                tv.Text = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
 
             }
 
@@ -1047,7 +1044,7 @@ namespace TorraNex.Android_Platform
 
             //--------------------------------------
             //  Constantats
-            int PADDING_FOR_USEABLE_AREA = (int)Math.Round(_di.WidthPixels / 8.0);
+            int iEndGameTypeFontSize = (int)Math.Round(_di.WidthPixels / 8.0);
 
             //--------------------------------------
             //  Font sizes
@@ -1064,15 +1061,14 @@ namespace TorraNex.Android_Platform
             //  EndOoGameType
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvEndGameType))
             {
-                CExtensionMethods.SetFontSizeInPX(tv, PADDING_FOR_USEABLE_AREA);
+                CExtensionMethods.SetFontSizeInPX(tv, iEndGameTypeFontSize);
             }
 
             //--------------------------------------
             //  Status1 - Time and Bonus Points
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus1))
             {
-                string s = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
-                tv.Text = s;
+                tv.Text = string.Format("Time: {0}", _eng.GameStaticstic.AccumitiveTimePlayed.ToShortText(), _eng.GameStaticstic.Bonus);
                 CExtensionMethods.SetFontSizeInPX(tv, fMediumFontSize);
                 if (bIsStrikeOut)
                 {
@@ -1086,8 +1082,7 @@ namespace TorraNex.Android_Platform
             using (TextView tv = view.FindViewById<TextView>(Resource.Id.tvStatus2))
             {
                 CExtensionMethods.SetFontSizeInPX(tv, fLargeFontSize);
-                string s = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
-                tv.Text = s;
+                tv.Text = string.Format("Total Score: {0}", _eng.GameStaticstic.ScoreTotal);
                 if (bIsStrikeOut)
                 {
                     tv.Visibility = ViewStates.Gone;
@@ -1636,7 +1631,7 @@ namespace TorraNex.Android_Platform
         #endregion // Undo/Redo
         #region Event Handlers
 
-        private void _llGame_SizeChanged(object sender, int width, int height)
+        private void _vGame_SizeChanged(object sender, int width, int height)
         {
             SDisplayInfo di = CCommon.GetDisplayInfo(WindowManager);
             int iXSize = _eng != null ? _eng.XSize : 4;
@@ -2256,8 +2251,7 @@ namespace TorraNex.Android_Platform
             {
                 CAppStaticstic app = new CAppStaticstic(new CFileSystem("as.bin", true));
 
-                CAppGridStaticstic ags = app.GetAppDifficultyStaticstic(gameParameters.Difficulty).GetAppGridStatisctic(gameParameters.XSize, gameParameters.YSize);
-                return ags;
+                return app.GetAppDifficultyStaticstic(gameParameters.Difficulty).GetAppGridStatisctic(gameParameters.XSize, gameParameters.YSize);
             }
 
             private CGameStaticstic getGameHistory(CGameParameters gp)
