@@ -141,12 +141,7 @@ namespace TorraNex.Android_Platform
                 ib.SetSize(iWidth);
             using (ToggleButton ib = FindViewById<ToggleButton>(Resource.Id.tbtnDifficultyLudicrous))
                 ib.SetSize(iWidth);
-            int iCount = 2;
-            iCount++;
-            iCount++;
-            if (iCount < 3)
-                iCount = 3;
-            iWidth = calcImageSize(di, iCount);
+            iWidth = calcImageSize(di, 4);
 
             // images
             using (ToggleButton tb = FindViewById<ToggleButton>(Resource.Id.tbtnImageStandard))
@@ -514,8 +509,7 @@ namespace TorraNex.Android_Platform
         /// <summary>Looks at the major display to calculate the number of pixels in width that allow for iNumberOfColumns to display on the display.</summary>
         private int calcImageSize(SDisplayInfo di, int iNumberOfColumns)
         {
-            int iPixels = CCommon.CalcImageSize(di, iNumberOfColumns, OUTSIDE_MARGIN_PIXELS, PADDING_IN_PIXELS);
-            return iPixels;
+            return CCommon.CalcImageSize(di, iNumberOfColumns, OUTSIDE_MARGIN_PIXELS, PADDING_IN_PIXELS);
         }
 
         /// <summary>Stores the current configuration to storage.</summary>
