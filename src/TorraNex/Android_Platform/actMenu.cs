@@ -314,7 +314,7 @@ namespace TorraNex.Android_Platform
 
       private void gameNumberEntry(int iValue)
       {
-         if (_iLength < 9)
+         if (_iLength < CGameNumber.GAME_NUMBER_LENGTH)
          {
             _lGameNumber *= 10;
             _lGameNumber += iValue;
@@ -441,7 +441,7 @@ namespace TorraNex.Android_Platform
       private void genRandomGameNumber()
       {
          _lGameNumber = CGameNumber.GetRandomGameNumber(_rnd,_gameParameters);
-         _iLength = 9;
+         _iLength = CGameNumber.GAME_NUMBER_LENGTH;
          updateGameNumberDisplay();
       }
 
