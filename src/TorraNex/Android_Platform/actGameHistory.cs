@@ -137,8 +137,7 @@ namespace TorraNex.Android_Platform
 
 			if (bundle != null)
 			{
-                int iIndex = bundle.GetInt(KEY_BUTTON_CHECKED, -1);
-                setButtonCheckedIndex(iIndex);
+                setButtonCheckedIndex(bundle.GetInt(KEY_BUTTON_CHECKED, -1));
 			}//if
 
 			delayShow();
@@ -165,8 +164,7 @@ namespace TorraNex.Android_Platform
 		{
 			base.OnSaveInstanceState(outState);
 
-			int iButtonChecked = getButtonCheckedIndex();
-			outState.PutInt(KEY_BUTTON_CHECKED, iButtonChecked);
+			outState.PutInt(KEY_BUTTON_CHECKED, getButtonCheckedIndex());
 		}//..OnSaveInstanceState();
 
 
@@ -374,9 +372,7 @@ namespace TorraNex.Android_Platform
 			_achAchievements.Visibility = ViewStates.Gone;
 			_hcHistory.Visibility = ViewStates.Visible;
 
-            CGameParameters.enDifficulty enDiff = oGameParameters.Difficulty;
-
-			switch(enDiff)
+			switch(oGameParameters.Difficulty)
 			{
 				case CGameParameters.enDifficulty.Easy:
 					using (ToggleButton btn = FindViewById<ToggleButton>(Resource.Id.btnEasy))
@@ -569,8 +565,7 @@ namespace TorraNex.Android_Platform
 
 			_imgImages.Clear();
 			_achAchievements.Clear();
-            CGameParameters.enDifficulty enDiffChecked = getDifficulty();
-			_hcHistory.Populate(enDiffChecked);
+			_hcHistory.Populate(getDifficulty());
 
 		}//..show();
 
