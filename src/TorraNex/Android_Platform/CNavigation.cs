@@ -152,14 +152,12 @@ namespace TorraNex.Android_Platform
 		public static CGameParameters ActivityToGameParameters(Activity Activity)
 		{
 			var bundle = Activity.Intent.GetBundleExtra(PARAMETERS_BUNDLE);
-			CGameParameters parms = BundleToGameParameters(Activity, bundle);
-			return parms;
+			return BundleToGameParameters(Activity, bundle);
 		}
 		public static CConfiguration ActivityToConfig(Activity Activity)
 		{
 			var bundle = Activity.Intent.GetBundleExtra(PARAMETERS_BUNDLE);
-			CConfiguration config = BundleToConfig(Activity, bundle);
-			return config;
+			return BundleToConfig(Activity, bundle);
 		}
 
 		public static CGameParameters BundleToGameParameters(Activity Activity, Bundle Bundle)
