@@ -22,8 +22,7 @@ namespace TorraNex.Android_Platform
 
         public override object DoWork(object Parameter)
         {
-            CEngine eng = (CEngine)Parameter;
-            return Process(eng);
+            return Process((CEngine)Parameter);
             
         }
 
@@ -43,7 +42,7 @@ namespace TorraNex.Android_Platform
                     CHistoryManager hm = new CHistoryManager(new CFileSystem("gs.bin", true));
                     if (eng.StartingImageIDs.Count > 0)
                     {
-                        eng.GameStaticstic.FirstLockedImageID = (int)eng.StartingImageIDs[0];
+                        eng.GameStaticstic.FirstLockedImageID = eng.StartingImageIDs[0];
                     }
                     hm.AddToHistoryAndAdjustAccumitiveTimePlayed(eng.GameStaticstic, true);
                     return SaveAppStaticstic(eng);
@@ -125,10 +124,10 @@ namespace TorraNex.Android_Platform
             
 
             // award difference in points
-            int iTotalPointsPrior = 0;
+            int iTotalPoints = 0;
             foreach (CAchievement ach in amPost.Achievements)
             {
-                iTotalPointsPrior += ach.Points;
+                iTotalPoints += ach.Points;
             }
             int iNewPoints = 0;
             foreach (CAchievement ach in lstNewlyEarnedAchievements)
@@ -140,7 +139,7 @@ namespace TorraNex.Android_Platform
             return new CAwardResults()
             {
                 NewPointsEarned = iNewPoints,
-                TotalPoints = iTotalPointsPrior,
+                TotalPoints = iTotalPoints,
                 lstNewlyEarnedAchievements = lstNewlyEarnedAchievements,
                 OldTimeRecordUltimate = oldTimeRecordUltimate,
                 NewTimeRecordUltimate = newTimeRecordUltimate,
