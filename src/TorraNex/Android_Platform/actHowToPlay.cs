@@ -75,8 +75,7 @@ namespace TorraNex.Android_Platform
 			if (bundle != null)
 			{
 				CBundle oBundle = new CBundle(bundle);
-				int CurrentItem = oBundle.GetInt(KEY_CURRENT_ITEM, 0);
-				_viewPager.CurrentItem = CurrentItem;
+				_viewPager.CurrentItem = oBundle.GetInt(KEY_CURRENT_ITEM, 0);
 			}
 
 			_pi = FindViewById<VPageIndicator>(Resource.Id.pi);
