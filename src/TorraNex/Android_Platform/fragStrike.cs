@@ -14,10 +14,10 @@ namespace TorraNex.Android_Platform
         {
             View view = inflater.Inflate(Resource.Layout.strikes, container, false);
 
-            int xRadius = (int)System.Math.Round(DisplayInfo.WidthPixels / 3.0f / 2.0f);
+            int iImageSizePixels = (int)System.Math.Round(DisplayInfo.WidthPixels / 3.0f / 2.0f);
 
             VStrikes strikes = view.FindViewById<VStrikes>(Resource.Id.vStrikes1);
-            strikes.PopulateWithPixels(Engine.GameStaticstic, xRadius);
+            strikes.PopulateWithPixels(Engine.GameStaticstic, iImageSizePixels);
 
             return view;
         }
