@@ -19,8 +19,7 @@ namespace TorraNex.Android_Platform
                 LayoutID = savedInstanceState.GetInt(KEY_LAYOUT_ID);
             }
 
-            View view = inflater.Inflate(LayoutID, container, false);
-            return view;
+            return inflater.Inflate(LayoutID, container, false);
         }
 
         public override void OnSaveInstanceState(Bundle outState)
