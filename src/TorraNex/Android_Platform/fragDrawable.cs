@@ -19,11 +19,11 @@ namespace TorraNex.Android_Platform
 
             CCommon.LogDebug(string.Format("fragDrawable:OnCreateView() DrawableID = {0}", DrawableID), false);
             View theView = inflater.Inflate(Resource.Layout.fragment_image, container, false);
-            ImageView o = theView.FindViewById<ImageView>(Resource.Id.ivImageImage);
-            if (o != null)
+            ImageView iv = theView.FindViewById<ImageView>(Resource.Id.ivImageImage);
+            if (iv != null)
             {
-                o.SetImageResource(DrawableID);
-                o.Dispose();
+                iv.SetImageResource(DrawableID);
+                iv.Dispose();
             }
 
             ApplySpanningConfigurations(inflater.Context, theView);
