@@ -87,12 +87,12 @@ namespace TorraNex.Android_Platform
                 {
                     using (Java.Lang.String sTag = (Java.Lang.String)o.Tag)
                     {
-                        string sTag2 = sTag.ToString().ToUpper();
-                        if (sTag2.Length > 1)
+                        string sTagUpper = sTag.ToString().ToUpper();
+                        if (sTagUpper.Length > 1)
                         {
-                            if (sTag2.Substring(0, 1) == "M")
+                            if (sTagUpper.Substring(0, 1) == "M")
                             {
-                                float fWidthRatio = float.Parse(sTag2.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
+                                float fWidthRatio = float.Parse(sTagUpper.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
                                 int iPWidth = (int)(_di.WidthPixels * fWidthRatio);
 
                                 CHelper.SetLayoutParm(o, iPWidth, ViewGroup.LayoutParams.WrapContent);
@@ -108,12 +108,12 @@ namespace TorraNex.Android_Platform
                 {
                     using (Java.Lang.String sTag = (Java.Lang.String)o.Tag)
                     {
-                        string sTag2 = sTag.ToString().ToUpper();
-                        if (sTag2.Length > 1)
+                        string sTagUpper = sTag.ToString().ToUpper();
+                        if (sTagUpper.Length > 1)
                         {
-                            if (sTag2.Substring(0, 1) == "M")
+                            if (sTagUpper.Substring(0, 1) == "M")
                             {
-                                float fWidthRatio = float.Parse(sTag2.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
+                                float fWidthRatio = float.Parse(sTagUpper.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
                                 int iPWidth = (int)(_di.WidthPixels * fWidthRatio);
 
                                 CHelper.SetLayoutParm(o, iPWidth, ViewGroup.LayoutParams.WrapContent);
@@ -129,14 +129,14 @@ namespace TorraNex.Android_Platform
                 {
                     using (Java.Lang.String sTag = (Java.Lang.String)o.Tag)
                     {
-                        string sTag2 = sTag.ToString().ToUpper();
-                        if (sTag2.Length > 1)
+                        string sTagUpper = sTag.ToString().ToUpper();
+                        if (sTagUpper.Length > 1)
                         {
-                            if (sTag2.Substring(0, 1) == "M" || sTag2.Substring(0, 1) == "X")
+                            if (sTagUpper.Substring(0, 1) == "M" || sTagUpper.Substring(0, 1) == "X")
                             {
-                                float iFontSizeRatio = float.Parse(sTag2.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
-                                float iFontSizePixels = _di.ScalePixels * iFontSizeRatio;
-                                CExtensionMethods.SetFontSizeInPX(o, iFontSizePixels);
+                                float fFontSizeRatio = float.Parse(sTagUpper.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
+                                float fFontSizePixels = _di.ScalePixels * fFontSizeRatio;
+                                CExtensionMethods.SetFontSizeInPX(o, fFontSizePixels);
                             }
                         }
                     }
