@@ -204,8 +204,7 @@ namespace TorraNex.Android_Platform
                     case ']':
                         iEndImage = i;
                         {
-                            CFind result = createFindImage(text.Substring(iStartImage, iEndImage - iStartImage + 1), iStartImage, iEndImage);
-                            lstResult.Add(result);
+                            lstResult.Add(createFindImage(text.Substring(iStartImage, iEndImage - iStartImage + 1), iStartImage, iEndImage));
                         }
                         break;
                     case '{':
@@ -214,8 +213,7 @@ namespace TorraNex.Android_Platform
                     case '}':
                         iEndClue = i;
                         {
-                            List<CFind> lstFind = createFindClue(text.Substring(iStartClue, iEndClue - iStartClue + 1), iStartClue, iEndClue);
-                            lstResult.AddRange(lstFind);
+                            lstResult.AddRange(createFindClue(text.Substring(iStartClue, iEndClue - iStartClue + 1), iStartClue, iEndClue));
 
                         }
                         break;
@@ -342,8 +340,7 @@ namespace TorraNex.Android_Platform
                     break;
             }
 
-            CFind result = new CFind() { End = iEnd + 1, Start = iStart, ResourceID = iResourceID };
-            return result;
+            return new CFind() { End = iEnd + 1, Start = iStart, ResourceID = iResourceID };
         }
 
         private List<CFind> createFindClue(string sToken, int iStart, int iEnd)
