@@ -203,8 +203,7 @@ namespace TorraNex.Android_Platform
             }
             using (var iv = _llTutorial.FindViewById<ImageView>(Resource.Id.ivTutorialAnimationsBottom))
             {
-                var iWidth = (int)System.Math.Round(_vRules.Width * 0.8085f);
-                CHelper.SetLayoutParm(iv, CHelper.enLayoutParm.MatchParent, iWidth);
+                CHelper.SetLayoutParm(iv, CHelper.enLayoutParm.MatchParent, (int)System.Math.Round(_vRules.Width * 0.8085f));
             }
             using (var ll = _llTutorial.FindViewById<LinearLayout>(Resource.Id.llTutorialAnimationsBottomTextPruningTime))
             {
@@ -483,14 +482,14 @@ namespace TorraNex.Android_Platform
             ani1.Duration = ANIMATION_TICK;
             _aniCell.AddAnimation(ani1);
 
-            var ani6 = new TranslateAnimation(0.0f, 0.0f, 0.0f, 0.0f);
-            ani6.StartOffset = ani1.StartOffset + ani1.Duration;
-            ani6.Duration = 3 * ANIMATION_TICK;
+            var ani2 = new TranslateAnimation(0.0f, 0.0f, 0.0f, 0.0f);
+            ani2.StartOffset = ani1.StartOffset + ani1.Duration;
+            ani2.Duration = 3 * ANIMATION_TICK;
             if (_bIsTutorialHoldAndLock)
             {
-                ani6.Duration += HOLD_TO_LOCK_DELAY;
+                ani2.Duration += HOLD_TO_LOCK_DELAY;
             }
-            _aniCell.AddAnimation(ani6);
+            _aniCell.AddAnimation(ani2);
 
             _aniCell.AnimationEnd += _aniCell_AnimateEnlargingCellEnd;
             using (var ivTop = _llTutorial.FindViewById<ImageView>(Resource.Id.ivTutorialAnimationsTop))
@@ -538,10 +537,10 @@ namespace TorraNex.Android_Platform
             ani2.Duration = ANIMATION_TICK;
             _aniCell.AddAnimation(ani2);
 
-            var ani7 = new AlphaAnimation(FROM_OFFSET, 0.0f);
-            ani7.StartOffset = ani2.StartOffset + ani2.Duration;
-            ani7.Duration = ANIMATION_TICK;
-            _aniCell.AddAnimation(ani7);
+            var ani3 = new AlphaAnimation(FROM_OFFSET, 0.0f);
+            ani3.StartOffset = ani2.StartOffset + ani2.Duration;
+            ani3.Duration = ANIMATION_TICK;
+            _aniCell.AddAnimation(ani3);
 
             _aniCell.AnimationEnd += _aniCell_AnimateShrinkingCellEnd;
             using (var ivTop = _llTutorial.FindViewById<ImageView>(Resource.Id.ivTutorialAnimationsTop))
@@ -798,9 +797,9 @@ namespace TorraNex.Android_Platform
             ani2.Duration = ANIMATION_TICK / 2;
             _aniScroll.AddAnimation(ani2);
 
-            using (var ll = _llTutorial.FindViewById<ImageView>(Resource.Id.ivTutorialAnimationsBottom))
+            using (var iv = _llTutorial.FindViewById<ImageView>(Resource.Id.ivTutorialAnimationsBottom))
             {
-                ll.StartAnimation(_aniScroll);
+                iv.StartAnimation(_aniScroll);
             }
         }
 
