@@ -106,11 +106,11 @@ namespace TorraNex.Android_Platform
                 CHelper.SetLayoutParm(fraRules, ViewGroup.LayoutParams.MatchParent, _vRules.Height);
 
 
-                using (LinearLayout l1 = _llTutorial.FindViewById<LinearLayout>(2131427697))
+                using (LinearLayout llRules = _llTutorial.FindViewById<LinearLayout>(2131427697))
                 {
-                    using (TextView txt2 = l1.FindViewById<TextView>(2131427700))
+                    using (TextView txtRulesLabel = llRules.FindViewById<TextView>(2131427700))
                     {
-                        txt2.SetFontSizeInDP(fSmallerFont);
+                        txtRulesLabel.SetFontSizeInDP(fSmallerFont);
                     }
                 }
             }
