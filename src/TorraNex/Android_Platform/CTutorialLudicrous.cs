@@ -51,39 +51,39 @@ namespace TorraNex.Android_Platform
             {
                 CHelper.SetLayoutParm(llRules, ViewGroup.LayoutParams.MatchParent, _vRules.Height);
 
-                using (ImageView imgRules = llRules.FindViewById<ImageView>(2131427709))
+                using (ImageView imgIndex = llRules.FindViewById<ImageView>(2131427709))
                 {
-                    imgRules.SetSize(iSize);
+                    imgIndex.SetSize(iSize);
                 }
 
-                using (ImageView imgRules2 = llRules.FindViewById<ImageView>(2131427710))
+                using (ImageView imgLfd = llRules.FindViewById<ImageView>(2131427710))
                 {
-                    imgRules2.SetSize(iSize);
+                    imgLfd.SetSize(iSize);
                 }
 
-                using (ImageView imgRules3 = llRules.FindViewById<ImageView>(2131427711))
+                using (ImageView imgGrill = llRules.FindViewById<ImageView>(2131427711))
                 {
-                    imgRules3.SetSize(iSize);
+                    imgGrill.SetSize(iSize);
                 }
 
-                using (ImageView img4 = llRules.FindViewById<ImageView>(2131427712))
+                using (ImageView imgDanger = llRules.FindViewById<ImageView>(2131427712))
                 {
-                    img4.SetSize(iSize);
+                    imgDanger.SetSize(iSize);
                 }
 
-                using (ImageView imgR5 = llRules.FindViewById<ImageView>(2131427713))
+                using (ImageView imgShow = llRules.FindViewById<ImageView>(2131427713))
                 {
-                    imgR5.SetSize(iSize);
+                    imgShow.SetSize(iSize);
                 }
 
-                using (ImageView imgR6 = llRules.FindViewById<ImageView>(2131427714))
+                using (ImageView imgValidate = llRules.FindViewById<ImageView>(2131427714))
                 {
-                    imgR6.SetSize(iSize);
+                    imgValidate.SetSize(iSize);
                 }
 
-                using (ImageView imgR7 = llRules.FindViewById<ImageView>(2131427715))
+                using (ImageView imgDone = llRules.FindViewById<ImageView>(2131427715))
                 {
-                    imgR7.SetSize(iSize);
+                    imgDone.SetSize(iSize);
                 }
             }
 
