@@ -137,7 +137,7 @@ namespace TorraNex.Android_Platform
         {
             _iMaxWidth = MaxWidth;
             _iMaxHeight = MaxHeight;
-            _iPruningCloseButtonSize = (int)(CHelper.CalculateBackButtonHeight(base.Context) * 2);
+            _iPruningCloseButtonSize = CHelper.CalculateBackButtonHeight(base.Context) * 2;
 
             RequestLayout();
         }
@@ -417,8 +417,8 @@ namespace TorraNex.Android_Platform
             float scaleToY = 1f;
 
             // calculate the target
-            float xTo = (int)(pos.x) * _iButtonWidth;
-            float yTo = (int)(pos.y) * _iButtonHeight;
+            float xTo = pos.x * _iButtonWidth;
+            float yTo = pos.y * _iButtonHeight;
 
             // translate end position
             float xToStart = _iPruningCloseButtonSize / 2;
@@ -469,8 +469,8 @@ namespace TorraNex.Android_Platform
             float scaleToY = (float)_iButtonHeight / (float)_vPrune.LayoutParameters.Height;
 
             // calculate the target
-            float xTo = (int)(pos.x) * _iButtonWidth;
-            float yTo = (int)(pos.y) * _iButtonHeight;
+            float xTo = pos.x * _iButtonWidth;
+            float yTo = pos.y * _iButtonHeight;
 
             // translate end position
             float xToStart = _iPruningCloseButtonSize / 2;
@@ -743,7 +743,7 @@ namespace TorraNex.Android_Platform
                     }
 
                     // calcualte height
-                    iButtonWidth = (int)(mWidth / _eng.XSize);
+                    iButtonWidth = mWidth / _eng.XSize;
                     mWidth = iButtonWidth * _eng.XSize;
                     break;
 
@@ -753,7 +753,7 @@ namespace TorraNex.Android_Platform
                     mWidth = specWidthSize;
 
                     // calcualte height
-                    iButtonWidth = (int)(mWidth / _eng.XSize);
+                    iButtonWidth = mWidth / _eng.XSize;
 
                     break;
 
@@ -770,7 +770,7 @@ namespace TorraNex.Android_Platform
                     }
 
                     // calcualte height
-                    iButtonWidth = (int)(mWidth / _eng.XSize);
+                    iButtonWidth = mWidth / _eng.XSize;
                     mWidth = iButtonWidth * _eng.XSize;
                     break;
             }
@@ -778,8 +778,8 @@ namespace TorraNex.Android_Platform
 
 
             // ************* Calcualte HEIGHT *************
-            iButtonHeight = (int)(iButtonWidth * _eng.YSize / _eng.XSize);
-            iButtonHeightPotential = (int)(iButtonWidth * _eng.YSize);
+            iButtonHeight = iButtonWidth * _eng.YSize / _eng.XSize;
+            iButtonHeightPotential = iButtonWidth * _eng.YSize;
 
             if (specWidthMode == MeasureSpecMode.AtMost)
             {
