@@ -567,7 +567,7 @@ namespace TorraNex.Android_Platform
                 }
                 foreach (ImageView iv in CHelper.GetAllChildren<ImageView>(this, 100))
                 {
-                    View v = (View)iv;
+                    View v = iv;
 
                     v.LayoutParameters.Width = newWidth;
                     v.LayoutParameters.Height = newHeight;
