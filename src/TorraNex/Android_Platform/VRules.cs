@@ -91,8 +91,7 @@ namespace TorraNex.Android_Platform
             CSizeCalc cMinSizeCalc = new CSizeCalc(di, MIN_IMAGE_SIZE_PER_INCH_DIVIDER);
             List<CSizeCalc> lstSizeCalcs = new List<CSizeCalc>();
             for (int i = cMinSizeCalc.NoOfRulesPerRow; i >= cMaxSizeCalc.NoOfRulesPerRow; i--) {
-                CSizeCalc cSizeCalc = new CSizeCalc(di, i);
-                lstSizeCalcs.Add(cSizeCalc);
+                lstSizeCalcs.Add(new CSizeCalc(di, i));
             }
             if (lstSizeCalcs.Count > NUMBER_OF_ZOOM_LEVELS) {
                 List<CSizeCalc> lstAdjusted = new List<CSizeCalc>();
@@ -316,8 +315,6 @@ namespace TorraNex.Android_Platform
             appendSectionDivider();
 
             CPixels cPix = new CPixels(Context);
-            int iImageSize = cPix.iMediumImagePixels;
-            CGameParameters co = _eng.GameParameters;
 
             using (LinearLayout llImage = CHelper.CreateLayout(Context, Orientation.Horizontal)) {
                 llImage.SetLayoutParm(CHelper.enLayoutParm.MatchParent, CHelper.enLayoutParm.WrapContent);
@@ -597,8 +594,7 @@ namespace TorraNex.Android_Platform
         }
         private int _PreferedImagesPerRow {
             get {
-                int iPreferred = calcBaseImagesPerRow();
-                return Math.Max(3, iPreferred);
+                return Math.Max(3, calcBaseImagesPerRow());
             }
         }
         private int calcBaseImagesPerRow() {
@@ -642,8 +638,7 @@ namespace TorraNex.Android_Platform
             if (iWorkingValue < _PreferedImagesPerRow) {
                 iWorkingValue = _PreferedImagesPerRow;
             }
-            int iCalc2 = calcImageSize(iWorkingValue, iAdjustedWidth);
-            iWorkingValue = calcImagesPerRow(iAdjustedWidth, iCalc2);
+            iWorkingValue = calcImagesPerRow(iAdjustedWidth, calcImageSize(iWorkingValue, iAdjustedWidth));
             int iPreviousImagesPerRow = _iImagesPerRow;
             if (_iImagesPerRow < iWorkingValue) {
                 _iImagesPerRow = iWorkingValue;
