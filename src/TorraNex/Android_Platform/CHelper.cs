@@ -135,10 +135,7 @@ namespace TorraNex.Android_Platform
 		/// </summary>
 		public static float InchToDp(Context Context, float Inches, enValueType ValueType = enValueType.ScaledVirtualScreenWidth)
 		{
-			float f1;
-
-			f1 = InchToPx(Context, Inches, ValueType);
-			return (PxToDp(Context, f1));
+			return (PxToDp(Context, InchToPx(Context, Inches, ValueType)));
 		}
 
 		/// <summary>
