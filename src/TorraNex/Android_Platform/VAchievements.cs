@@ -155,32 +155,32 @@ namespace TorraNex.Android_Platform
 		private void addTimeRecord (CAwardResults award, enPeriod period, bool bIsTie)
 		{
 			string					title;
-			string					period_xx;
+			string					periodSuffix;
 			TimeSpan				diff;
 			string					formattedTime;
 			switch (period)
 			{
 			case enPeriod.AllTime:
 				title			= string.Format ("Personal All Time Speed Record of {0}", award.NewTimeRecordUltimate.ToShortText ());
-				period_xx		= "";
+				periodSuffix	= "";
 				diff			= award.OldTimeRecordUltimate.Subtract (award.NewTimeRecordUltimate);
 				formattedTime	= award.NewTimeRecordUltimate.ToShortText ();
 				break;
 			case enPeriod.Last24Hours:
 				title			= string.Format ("Last 24 Hours Speed Record of {0}", award.NewTimeRecord24Hours.ToShortText ());
-				period_xx		= " for the last 24 hours";
+				periodSuffix	= " for the last 24 hours";
 				diff			= award.OldTimeRecord24Hours.Subtract (award.NewTimeRecord24Hours);
 				formattedTime	= award.NewTimeRecord24Hours.ToShortText ();
 				break;
 			case enPeriod.Last7Days:
 				title			= string.Format ("Last 7 Days Speed Record of {0}", award.NewTimeRecord7Days.ToShortText ());
-				period_xx		= " for the last 7 days";
+				periodSuffix	= " for the last 7 days";
 				diff			= award.OldTimeRecord7Days.Subtract (award.NewTimeRecord7Days);
 				formattedTime	= award.NewTimeRecord7Days.ToShortText ();
 				break;
 			case enPeriod.LastHour:
 				title			= string.Format ("Last Hour Speed Record of {0}", award.NewTimeRecordHour.ToShortText ());
-				period_xx		= " for the last hour";
+				periodSuffix	= " for the last hour";
 				diff			= award.OldTimeRecordHour.Subtract (award.NewTimeRecordHour);
 				formattedTime	= award.NewTimeRecordHour.ToShortText ();
 				break;
@@ -246,12 +246,12 @@ namespace TorraNex.Android_Platform
 			if (bIsTie)
 			{
 				description	= String.Format ("Tied the game speed record of {0} for {1} {2} board{3}.", 
-				                             formattedTime, difficulty, boardsize, period_xx);
+				                             formattedTime, difficulty, boardsize, periodSuffix);
 			}
 			else
 			{
 				description	= String.Format ("A game speed record of {0} has been achieved for {1} {2} board{3}. {4}.", 
-				                             formattedTime, difficulty, boardsize, period_xx, timeReach);
+				                             formattedTime, difficulty, boardsize, periodSuffix, timeReach);
 			}
 			CAchievement ach = new CAchievement (CAchievement.enBase.TimeRecord, award.Difficulty, title, description, 0, null, false);
 			add (ach);
