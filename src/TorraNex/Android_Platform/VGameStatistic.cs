@@ -34,7 +34,7 @@ namespace TorraNex
 
 			public event ReplayEvent Replay;
 			public delegate void ReplayEvent(Object sender, CConfiguration Config, CGameStaticstic GameStaticstic);
-			protected void On_Reply(CConfiguration Config, CGameStaticstic GameStaticstic)
+			protected void On_Replay(CConfiguration Config, CGameStaticstic GameStaticstic)
 			{
 				if (Replay != null)
 				{
@@ -312,7 +312,7 @@ namespace TorraNex
 
 			private void btn_Click(Object sender, EventArgs e)
 			{
-				On_Reply(_config, _gameStaticstic);
+				On_Replay(_config, _gameStaticstic);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ namespace TorraNex
 
 			public event ReplayEvent Replay;
 			public delegate void ReplayEvent(Object sender, CConfiguration Config, CGameStaticstic GameStaticstic);
-			protected void On_Reply(CConfiguration Config, CGameStaticstic GameStaticstic)
+			protected void On_Replay(CConfiguration Config, CGameStaticstic GameStaticstic)
 			{
 				if (Replay != null)
 				{
@@ -373,7 +373,7 @@ namespace TorraNex
 			//Replay is triggered by the user pressing on the replay button in the statistics panel.
 			void vgs_Replay(object sender, CConfiguration Config, CGameStaticstic GameStaticstic)
 			{
-				On_Reply(Config, GameStaticstic);
+				On_Replay(Config, GameStaticstic);
 			}
 		}
 	}
