@@ -109,11 +109,11 @@ namespace TorraNex.Android_Platform
 			TypedArray cAttribute = Context.ObtainStyledAttributes(attrs, Resource.Styleable.VAutoFitTextView, 0, 0);
 			try
 			{
-				UseMaxFontSizeForSingleRow = cAttribute.GetBoolean(0, false);
-				HeightToWidthRatio = cAttribute.GetFloat(1, 0);
-				MaxCharacters = cAttribute.GetInt(2, 0);
-				FixedCharacters = cAttribute.GetInt(3, 0);
-				TextExample = cAttribute.GetString(4);
+				UseMaxFontSizeForSingleRow = cAttribute.GetBoolean(Resource.Styleable.VAutoFitTextView_UseMaxFontSizeForSingleRow, false);
+				HeightToWidthRatio = cAttribute.GetFloat(Resource.Styleable.VAutoFitTextView_HeightToWidthRatio, 0);
+				MaxCharacters = cAttribute.GetInt(Resource.Styleable.VAutoFitTextView_MaxCharacters, 0);
+				FixedCharacters = cAttribute.GetInt(Resource.Styleable.VAutoFitTextView_FixedCharacters, 0);
+				TextExample = cAttribute.GetString(Resource.Styleable.VAutoFitTextView_TextExample);
 			}
 			finally
 			{

@@ -25,7 +25,7 @@ namespace TorraNex.Android_Platform
 			var cAttribute = Context.ObtainStyledAttributes(AttributeSet, Resource.Styleable.VRating, 0, 0);
 			try
 			{
-				_iImageSizePixels = cAttribute.GetInteger(0, DEFAULT_IMAGE_SIZE_PIXELS);
+				_iImageSizePixels = cAttribute.GetInteger(Resource.Styleable.VRating_ImageSize, DEFAULT_IMAGE_SIZE_PIXELS);
 			}
 			finally
 			{
