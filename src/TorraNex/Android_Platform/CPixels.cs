@@ -54,14 +54,14 @@ namespace TorraNex.Android_Platform
             fLargeImagePx = fNormalImagePx * IMAGE_LARGE_FACTOR;
             fSmallImagePx = fNormalImagePx * IMAGE_SMALL_FACTOR;
             fTinyImagePx = fNormalImagePx * IMAGE_TINY_FACTOR;
-            iMediumImagePixels = (int)Math.Round((double)fNormalImagePx);
+            iMediumImagePixels = (int)Math.Round(fNormalImagePx);
 
             fExtraLargeText = fNormalTextPx * TEXT_EXTRA_LARGE_FACTOR;
             fLargeTextPx = fNormalTextPx * TEXT_LARGE_FACTOR;
             fSmallTextPx = fNormalTextPx * TEXT_SMALL_FACTOR;
 
-            iPaddingPixels = (int)Math.Round((double)(di.WidthPixels * CPixels.PADDING_FACTOR));
-            iPaddingHeaderPixels = (int)Math.Round((double)(di.WidthPixels * CPixels.PADDING_HEADER_FACTOR));
+            iPaddingPixels = (int)Math.Round(di.WidthPixels * CPixels.PADDING_FACTOR);
+            iPaddingHeaderPixels = (int)Math.Round(di.WidthPixels * CPixels.PADDING_HEADER_FACTOR);
         }
     }
 }

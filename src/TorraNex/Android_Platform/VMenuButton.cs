@@ -101,8 +101,8 @@ namespace TorraNex.Android_Platform
             // returns in PX as strange results if you setimage size in px as  pxInst = DPToPixels(iImageSizeVirtualPX); 
             // over, say, 100px. So instead everything is calulated in virtual pixels and only the final result is changed
             // into real pixels
-            int iMarginFromRightVD = (int)Math.Ceiling((double)calcPX(TEXT_MARGIN_RIGHT_VD, enValueType.ScaledVirtualScreenWidth));
-            int iMarginFromLeftVD = (int)Math.Ceiling((double)calcPX(TEXT_MARGIN_LEFT_VD, enValueType.ScaledVirtualScreenWidth));
+            int iMarginFromRightVD = (int)Math.Ceiling(calcPX(TEXT_MARGIN_RIGHT_VD, enValueType.ScaledVirtualScreenWidth));
+            int iMarginFromLeftVD = (int)Math.Ceiling(calcPX(TEXT_MARGIN_LEFT_VD, enValueType.ScaledVirtualScreenWidth));
 
             
             int iImageSizePX;
@@ -187,7 +187,7 @@ namespace TorraNex.Android_Platform
             else if (modeW == MeasureSpecMode.Exactly)
                 iWidth = iSpecWidth;
             else
-                iWidth = (int)Math.Round((double)CHelper.DpToPx(Context, DEFAULT_WIDTH_VD, enValueType.ScaledVirtualScreenWidth));
+                iWidth = (int)Math.Round(CHelper.DpToPx(Context, DEFAULT_WIDTH_VD, enValueType.ScaledVirtualScreenWidth));
 
             if (modeH == MeasureSpecMode.AtMost)
                 iHeight = iSpecHeight;

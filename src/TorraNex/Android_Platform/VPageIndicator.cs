@@ -120,7 +120,7 @@ namespace TorraNex.Android_Platform
 
             SDisplayInfo info = CHelper.getDisplayInfo(this.Context);
 
-            _iImageSizePX = (int)System.Math.Round((float)info.ScalePixels * (float)SCALE_FACTOR);
+            _iImageSizePX = (int)System.Math.Round(info.ScalePixels * SCALE_FACTOR);
 
             _paintActive = new Paint();
             _paintActive.SetARGB(255, 243, 210, 85);

@@ -46,7 +46,7 @@ namespace TorraNex.Android_Platform
         {
             this.SetPadding(0, 0, 0, 0);
 
-            _iImageSizePixel = (int)Math.Round((double)CHelper.DpToPx(Context, iImageSizeDP, enValueType.DensityDPI));
+            _iImageSizePixel = (int)Math.Round(CHelper.DpToPx(Context, iImageSizeDP, enValueType.DensityDPI));
         }
 
         //
@@ -65,7 +65,7 @@ namespace TorraNex.Android_Platform
 
         public void Populate(CGameStaticstic GameStaticstic, int ImageSizeDP)
         {
-            int iImageSizePixel = (int)Math.Round((double)CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI));
+            int iImageSizePixel = (int)Math.Round(CHelper.DpToPx(Context, ImageSizeDP, enValueType.DensityDPI));
 
             PopulateWithPixels(GameStaticstic, iImageSizePixel);
         }
