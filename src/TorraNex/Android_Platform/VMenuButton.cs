@@ -101,39 +101,33 @@ namespace TorraNex.Android_Platform
             // returns in PX as strange results if you setimage size in px as  pxInst = DPToPixels(iImageSizeVirtualPX); 
             // over, say, 100px. So instead everything is calulated in virtual pixels and only the final result is changed
             // into real pixels
-            int iMarginFromRightVD = (int)Math.Ceiling(calcPX(TEXT_MARGIN_RIGHT_VD, enValueType.ScaledVirtualScreenWidth));
-            int iMarginFromLeftVD = (int)Math.Ceiling(calcPX(TEXT_MARGIN_LEFT_VD, enValueType.ScaledVirtualScreenWidth));
+            int iMarginFromRightPX = (int)Math.Ceiling(calcPX(TEXT_MARGIN_RIGHT_VD, enValueType.ScaledVirtualScreenWidth));
+            int iMarginFromLeftPX = (int)Math.Ceiling(calcPX(TEXT_MARGIN_LEFT_VD, enValueType.ScaledVirtualScreenWidth));
 
             
             int iImageSizePX;
-            int iImageSizeVD;
             if (_iImageSizeVD == CALCULATE)
                 iImageSizePX = iHeightPX;
             else
             {
-                iImageSizeVD = _iImageSizeVD;
-                iImageSizePX = (int)Math.Round(calcPX(iImageSizeVD, enValueType.ScaledVirtualScreenHeight));
+                iImageSizePX = (int)Math.Round(calcPX(_iImageSizeVD, enValueType.ScaledVirtualScreenHeight));
             }
 
             int iImageOverlapPX;
-            int iImageOverlapVD;
             if (_iImageOverlapVD == CALCULATE)
                 iImageOverlapPX = (int)Math.Round(iImageSizePX * OVERLAP_FACTOR);
             else
             {
-                iImageOverlapVD = _iImageOverlapVD;
-                iImageOverlapPX = (int)Math.Round(calcPX(iImageOverlapVD, enValueType.ScaledVirtualScreenHeight));
+                iImageOverlapPX = (int)Math.Round(calcPX(_iImageOverlapVD, enValueType.ScaledVirtualScreenHeight));
             }
 
 
             int iImageLeftOffsetPX;
-            int iImageLeftOffsetVD;
             if (_iImageLeftOffsetVD == CALCULATE)
                 iImageLeftOffsetPX = -(int)Math.Round(iImageSizePX * OFFSET_FACTOR);
             else
             {
-                iImageLeftOffsetVD = _iImageLeftOffsetVD;
-                iImageLeftOffsetPX = (int)Math.Round(calcPX(iImageLeftOffsetVD, enValueType.ScaledVirtualScreenWidth));
+                iImageLeftOffsetPX = (int)Math.Round(calcPX(_iImageLeftOffsetVD, enValueType.ScaledVirtualScreenWidth));
             }
 
 
@@ -142,23 +136,23 @@ namespace TorraNex.Android_Platform
             int iTxtToImageMarginTopPX = iImageOverlapPX;
             int iTxtToImageMarginBottomPX = iImageOverlapPX;
             
-            float iTextSizePX;
+            float fTextSizePX;
             if (_iTextSizeVD == CALCULATE)
-                iTextSizePX = (float)(((iWidthPX - (iImageSizePX + iImageLeftOffsetPX + 1) - iMarginFromRightVD) / AVERAGE_CHARS_WIDE) * CHAR_SIZE_FACTOR);
+                fTextSizePX = (float)(((iWidthPX - (iImageSizePX + iImageLeftOffsetPX + 1) - iMarginFromRightPX) / AVERAGE_CHARS_WIDE) * CHAR_SIZE_FACTOR);
             else
             {
                 int iTextSizeVD = _iTextSizeVD;      // this should really be calc to a height but there's no such mwthod in the API so go with W.
-                iTextSizePX = calcPX(iTextSizeVD, enValueType.ScaledVirtualScreenWidth);
+                fTextSizePX = calcPX(iTextSizeVD, enValueType.ScaledVirtualScreenWidth);
             }
 
             _btn.SetMarginLeft(-(iImageLeftOffsetPX));
             _btn.SetMarginTop(iTxtToImageMarginTopPX);
             _btn.SetMarginBottom(iTxtToImageMarginBottomPX);
 
-            _txtCaption.SetFontSizeInPX(iTextSizePX);
+            _txtCaption.SetFontSizeInPX(fTextSizePX);
             _txtCaption.Text = _sCaption;
-            _txtCaption.SetMarginRight(iMarginFromRightVD);
-            _txtCaption.SetMarginLeft(iMarginFromLeftVD);
+            _txtCaption.SetMarginRight(iMarginFromRightPX);
+            _txtCaption.SetMarginLeft(iMarginFromLeftPX);
 
             _ivIcon.SetImageResource(_iImageID);
             _ivIcon.SetSize(iImageSizePX);
