@@ -114,9 +114,9 @@ namespace TorraNex.Android_Platform
                 x += dx * fSpeedFactor;
                 y += dy * fSpeedFactor;
 
-                float fTransparrackFactor = _rnd.Next(1, 10) / 10.0f;
+                float fTransparencyFactor = _rnd.Next(1, 10) / 10.0f;
 
-                color.A = (byte)(bAlpha * fTransparrackFactor);
+                color.A = (byte)(bAlpha * fTransparencyFactor);
             }
 
             public void DrawToCanvas(Canvas canvas)
