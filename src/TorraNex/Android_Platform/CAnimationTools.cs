@@ -30,9 +30,7 @@ namespace TorraNex.Android_Platform
             int iToAbsoluteX = ToX - HotOffsetX;
             int iToAbsoluteY = ToY - HotOffsetY;
 
-            CAnimationTools a = CalculateDeltas(RestX, RestY, FromX, FromY, iToAbsoluteX, iToAbsoluteY);
-
-            return a;
+            return CalculateDeltas(RestX, RestY, FromX, FromY, iToAbsoluteX, iToAbsoluteY);
         }
 
         public Animation CreateTranslateAnimation(bool IsReverse = false)
@@ -48,7 +46,7 @@ namespace TorraNex.Android_Platform
 
         public static CAnimationTools CalculateDeltas(int RestX, int RestY, int FromX, int FromY, int ToAbsoluteX, int ToAbsoluteY)
         {
-            CAnimationTools a = new CAnimationTools()
+            return new CAnimationTools()
             {
                 RestX = RestX,
                 RestY = RestY,
@@ -62,7 +60,6 @@ namespace TorraNex.Android_Platform
                 ResultingAbsoluteX = ToAbsoluteX,
                 ResultingAbsoluteY = ToAbsoluteY,
             };
-            return a;
         }
 
         public static Animation CreateTranslateAnimationFromPrior(Animation prior, CAnimationTools priorDelta, int ToAbsoluteX, int ToAbsoluteY, long Duration)

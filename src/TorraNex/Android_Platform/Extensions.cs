@@ -20,10 +20,7 @@ namespace TorraNex.Android_Platform
         public static LinearLayout GetRuleLinearLayout(this CRule rule)
         {
 
-            var ll = (LinearLayout)rule.Tag;
-            if (ll is null)
-                return null;
-            return ll;
+            return (LinearLayout)rule.Tag;
         }
         public static void SetRuleLinearLayout(this CRule rule, LinearLayout ll)
         {

@@ -98,7 +98,6 @@ namespace TorraNex.Android_Platform
 		{
 			_bIsPopulated = true;
 			Clear();
-			int iIndex = -1;
 
 			foreach (CGameParameters.enImageCategory enImageCategory in Enum.GetValues(typeof(CGameParameters.enImageCategory)))
 			{
@@ -109,7 +108,7 @@ namespace TorraNex.Android_Platform
 				}
 			}
 
-			On_PopulateCompleted(iIndex);
+			On_PopulateCompleted(-1);
 			RequestLayout();
 		}
 
