@@ -28,7 +28,7 @@ namespace TorraNex {
         private const string KEY_YSIZE = KEY_PREFIX + "YSize";
         private const string KEY_IMAGE_CATEGORY = KEY_PREFIX + "ImageCategory";
         private const string KEY_SHOW_ONLY_RELEVANT_RULES = KEY_PREFIX + "ShowOnlyRelevantRules";
-        private const string KEY_SHOW_IMPLIED_RULES = KEY_PREFIX + "ShowImpliedRules";
+        private const string KEY_INCLUDE_EASTER_EGG_IMAGES = KEY_PREFIX + "ShowImpliedRules";
         private const string KEY_ALWAYS_SHOW_ERRORS = KEY_PREFIX + "AlwaysShowErrors";
         private const string KEY_SHOW_ERRORS_ENABLED = KEY_PREFIX + "ShowErrorsENABLED";
 
@@ -197,7 +197,7 @@ namespace TorraNex {
             Bundle.PutInt(KeyPrefix + KEY_YSIZE, YSize);
             Bundle.PutInt(KeyPrefix + KEY_IMAGE_CATEGORY, (int)ImageCategory);
             Bundle.PutBool(KeyPrefix + KEY_SHOW_ONLY_RELEVANT_RULES, IsShowOnlyRelevantRules);
-            Bundle.PutBool(KeyPrefix + KEY_SHOW_IMPLIED_RULES, IsIncludeEasterEggImages);
+            Bundle.PutBool(KeyPrefix + KEY_INCLUDE_EASTER_EGG_IMAGES, IsIncludeEasterEggImages);
             Bundle.PutBool(KeyPrefix + KEY_ALWAYS_SHOW_ERRORS, IsAlwaysShowErrors);
             Bundle.PutBool(KeyPrefix + KEY_SHOW_ERRORS_ENABLED, IsShowErrorsEnabled);
         }
@@ -210,7 +210,7 @@ namespace TorraNex {
 
             IsShowOnlyRelevantRules = Bundle.GetBool(KeyPrefix + KEY_SHOW_ONLY_RELEVANT_RULES, false);
 
-            IsIncludeEasterEggImages = Bundle.GetBool(KeyPrefix + KEY_SHOW_IMPLIED_RULES, false);
+            IsIncludeEasterEggImages = Bundle.GetBool(KeyPrefix + KEY_INCLUDE_EASTER_EGG_IMAGES, false);
 
             IsAlwaysShowErrors = Bundle.GetBool(KeyPrefix + KEY_ALWAYS_SHOW_ERRORS, false);
 

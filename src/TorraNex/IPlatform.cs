@@ -9,7 +9,7 @@ namespace TorraNex
 
         float PixelToValue(SDisplayInfo DisplayInfo, float Pixel, enValueType ValueType);
         float ValueToPixel(SDisplayInfo DisplayInfo, float Value, enValueType ValueType);
-        int CalculateUnitSizeToPX(SDisplayInfo di, int NumberOfItems, int MarginBetweenEachUnitPX = 0, int MarginOfParentContainerPX = 0, enSide ValueType = enSide.Width, int Trim = 0);
+        int CalculateUnitSizeToPX(SDisplayInfo di, int NumberOfItems, int MarginBetweenEachUnitPX = 0, int MarginOfParentContainerPX = 0, enSide Side = enSide.Width, int Trim = 0);
 
         SDisplayInfo GetDisplayInfo(object WindowManager);
         void Toast(object Context, string Message, enDuration Duration);

@@ -141,10 +141,10 @@ namespace TorraNex.Android_Platform
         Store.LinkToHttpProductList(Activity);
       }
     }
-    public int CalculateUnitSizeToPX(SDisplayInfo di, int NumberOfItems, int MarginBetweenEachUnitPX = 0, int MarginOfParentContainerPX = 0, enSide ValueType = enSide.Width, int Trim = 0)
+    public int CalculateUnitSizeToPX(SDisplayInfo di, int NumberOfItems, int MarginBetweenEachUnitPX = 0, int MarginOfParentContainerPX = 0, enSide Side = enSide.Width, int Trim = 0)
     {
       int result = 0;
-      switch (ValueType)
+      switch (Side)
       {
         case enSide.Width: result = di.WidthPixels - Trim; break;
         case enSide.Height: result = di.HeightPixels - Trim; break;

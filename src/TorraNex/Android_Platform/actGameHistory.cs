@@ -78,7 +78,7 @@ namespace TorraNex.Android_Platform
 			int iButtonSizePx = CCommon.Platform.CalculateUnitSizeToPX(dimensions, iButtonCount,
 				MarginOfParentContainerPX: MARGIN_OF_PARENT_CONTAINER_PX,
 				MarginBetweenEachUnitPX: MARGIN_BETWEEN_EACH_UNIT_PX,
-				ValueType: enSide.Width, Trim: 0);
+				Side: enSide.Width, Trim: 0);
 
 			using (ToggleButton btn = FindViewById<ToggleButton>(Resource.Id.btnImages))
 			{
