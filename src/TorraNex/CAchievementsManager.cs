@@ -84,7 +84,7 @@ namespace TorraNex
         //************
         public CAchievementsManager(CAppStaticstic AppStatistics, bool IgnoreDebug = false)
         {
-            IFileSystemAgent FileSystem = new Android_Platform.CFileSystem("ac.bin", true);
+            IFileSystemAgent FileSystem = new Android_Platform.CFileSystem(CCommon.ACHIEVEMENTS_FILE, true);
             Load("", FileSystem);
             Refresh(AppStatistics, IgnoreDebug);
         }
@@ -94,7 +94,7 @@ namespace TorraNex
         //*********
         private void _save()
         {
-            IFileSystemAgent FileSystem = new Android_Platform.CFileSystem("ac.bin", true);
+            IFileSystemAgent FileSystem = new Android_Platform.CFileSystem(CCommon.ACHIEVEMENTS_FILE, true);
             Save("", FileSystem);
             FileSystem.Save();
         }

@@ -1459,7 +1459,7 @@ namespace TorraNex
 
         public void SaveCommonConfiguration()
         {
-            var FS = new CFileSystem("cf.bin", true);
+            var FS = new CFileSystem(CCommon.CONFIG_FILE, true);
             Config.Save(FS);
             FS.Save();
         }

@@ -123,7 +123,7 @@ namespace TorraNex {
 					break;
 			}
 
-			var appStaticstic = new CAppStaticstic(new CFileSystem("as.bin", true));
+			var appStaticstic = new CAppStaticstic(new CFileSystem(CCommon.APP_STATISTICS_FILE, true));
 			if ((CSpecials.enSpecial.ClearAllHistory == Special) || (CSpecials.enSpecial.GenerateNonRandomDataSet == Special)) {
 				this.GameStatistics.Clear();
 				appStaticstic.Clear();

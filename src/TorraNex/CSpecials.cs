@@ -70,7 +70,7 @@ namespace TorraNex
                 case enSpecial.ClearAllHistory:
                     {
                         // CHistoryManager must generate perfect tests.
-                        CHistoryManager chm = new CHistoryManager(new CFileSystem("gs.bin", true));
+                        CHistoryManager chm = new CHistoryManager(new CFileSystem(CCommon.GAME_STATISTICS_FILE, true));
                         chm.GenerateTestData(Special);
                         return;
                     }
@@ -80,12 +80,12 @@ namespace TorraNex
                     return;
 
                 case enSpecial.ResetStatistics:
-                    p.FileReset("as.bin"); // App stats.
-                    p.FileReset("gs.bin"); // Game stats (All games played).
+                    p.FileReset(CCommon.APP_STATISTICS_FILE); // App stats.
+                    p.FileReset(CCommon.GAME_STATISTICS_FILE); // Game stats (All games played).
                     return;
 
                 case enSpecial.ResetAchievements:
-                    p.FileReset("ac.bin"); // Game achivements.
+                    p.FileReset(CCommon.ACHIEVEMENTS_FILE); // Game achivements.
                     return;
             }
 
@@ -93,7 +93,7 @@ namespace TorraNex
 
             // New, reusable file system - single file name for all items.
             // Add new specials to CSpecialsModuleTest.
-            CFileSystem fs = new CFileSystem("cf.bin", true);
+            CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE, true);
 
             // Configuration can be either, depending on special.
             CGameParameters gp = new CGameParameters(fs, false);

@@ -95,7 +95,7 @@ namespace TorraNex.Android_Platform
 
 		private static void putExtraGameParameters(Intent intent)
 		{
-			CFileSystem fs = new CFileSystem("cf.bin", true);
+			CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE, true);
 			var parameters = new CGameParameters(fs, true);
 
 			var bundle = GameParametersAndConfigToBundle(new CConfiguration(fs), parameters);

@@ -239,7 +239,7 @@ namespace TorraNex.Android_Platform
 
     public void ApplicationReset()
     {
-      string[] Files = { "cf.bin", "gs.bin", "as.bin", "lg.bin", "ac.bin", "ud.bin", "vr.bin" };
+      string[] Files = { CCommon.CONFIG_FILE, CCommon.GAME_STATISTICS_FILE, CCommon.APP_STATISTICS_FILE, CCommon.LAST_GAME_FILE, CCommon.ACHIEVEMENTS_FILE, CCommon.UNDO_FILE, CCommon.VERSION_FILE };
       foreach (string F in Files)
       {
         FileReset(F);

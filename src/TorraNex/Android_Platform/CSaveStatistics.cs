@@ -39,7 +39,7 @@ namespace TorraNex.Android_Platform
                 // or if user is resuming a game
                 if (!eng.GameStaticstic.IsGameStatusPlaying)
                 {
-                    CHistoryManager hm = new CHistoryManager(new CFileSystem("gs.bin", true));
+                    CHistoryManager hm = new CHistoryManager(new CFileSystem(CCommon.GAME_STATISTICS_FILE, true));
                     if (eng.StartingImageIDs.Count > 0)
                     {
                         eng.GameStaticstic.FirstLockedImageID = eng.StartingImageIDs[0];
@@ -55,7 +55,7 @@ namespace TorraNex.Android_Platform
 
         public static void SaveGameState(CEngine eng)
         {
-            CLastGame lg = new CLastGame(new CFileSystem("lg.bin", true));
+            CLastGame lg = new CLastGame(new CFileSystem(CCommon.LAST_GAME_FILE, true));
             if (eng.GameStaticstic != null && eng.GameStaticstic.IsGameStatusPlaying)
             {
                 lg.IsGameAbleToBeResumed = true;
@@ -76,7 +76,7 @@ namespace TorraNex.Android_Platform
                 return new CAwardResults() { NewPointsEarned = 0, TotalPoints = 0, lstNewlyEarnedAchievements = new List<CAchievement>() };
             }
 
-            CAppStaticstic app = new CAppStaticstic(new CFileSystem("as.bin", true));
+            CAppStaticstic app = new CAppStaticstic(new CFileSystem(CCommon.APP_STATISTICS_FILE, true));
 
             CAppGridStaticstic agrs = app.GetAppDifficultyStaticstic(eng.GameParameters.Difficulty).GetAppGridStatisctic(eng.GameParameters.XSize, eng.GameParameters.YSize);
             TimeSpan oldTimeRecordUltimate = agrs.BestPerfectGameTime == null ? TimeSpan.MaxValue : agrs.BestPerfectGameTime.Elapsed;

@@ -698,7 +698,7 @@ namespace TorraNex.Android_Platform
 			//*************************************************************
 			public override object DoWork (object Parameter)
 			{
-				CAppStaticstic appStats			= new CAppStaticstic (new CFileSystem ("as.bin", true));
+				CAppStaticstic appStats			= new CAppStaticstic (new CFileSystem (CCommon.APP_STATISTICS_FILE, true));
 				CAchievementsManager achManager	= new CAchievementsManager (appStats, false);
 				CDataResults datResults			= new CDataResults { 
 					appStats					= appStats,

@@ -95,9 +95,9 @@ namespace TorraNex
 				{
 					CGameParameters.enDifficulty difficulty = (CGameParameters.enDifficulty)Parameter;
 
-					CHistoryManager hm = new CHistoryManager(new CFileSystem("gs.bin", true));
-					CAppStaticstic appStats = new CAppStaticstic(new CFileSystem("as.bin", true));
-					CConfiguration config = new CConfiguration(new CFileSystem("cf.bin", true));
+					CHistoryManager hm = new CHistoryManager(new CFileSystem(CCommon.GAME_STATISTICS_FILE, true));
+					CAppStaticstic appStats = new CAppStaticstic(new CFileSystem(CCommon.APP_STATISTICS_FILE, true));
+					CConfiguration config = new CConfiguration(new CFileSystem(CCommon.CONFIG_FILE, true));
 
 					CGameStaticstic[] lstGameStatistics = hm.GameStatistics
 																.Where(x => x.GameParameters.Difficulty == difficulty)

@@ -521,7 +521,7 @@ namespace TorraNex.Android_Platform
 
             CConfiguration cfg = new CConfiguration(_IsSound, _IsMusic, _IsShowBackButton, _IsShowRuleImages, _IsGameNumber, _IsFacebook, _ruleMagnify);
 
-            CFileSystem fs = new CFileSystem("cf.bin", false);
+            CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE, false);
             gp.Save(fs);
             cfg.Save(fs);
             fs.Save();
@@ -530,10 +530,10 @@ namespace TorraNex.Android_Platform
         /// <summary>Loads the current configuration from storage and adapts the UI.</summary>
         private void configure()
         {
-            CFileSystem fs = new CFileSystem("cf.bin", true);
+            CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE, true);
             CGameParameters gp = new CGameParameters(fs, false);
             CConfiguration cfg = new CConfiguration(fs);
-            CAppStaticstic ap = new CAppStaticstic(new CFileSystem("as.bin", true));
+            CAppStaticstic ap = new CAppStaticstic(new CFileSystem(CCommon.APP_STATISTICS_FILE, true));
 
             _sound = new CSound(this);
 

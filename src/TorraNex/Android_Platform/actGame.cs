@@ -1274,7 +1274,7 @@ namespace TorraNex.Android_Platform
             if (bSaveGameParms)
             {
 
-                CFileSystem fs = new CFileSystem("cf.bin", true);
+                CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE, true);
                 _eng.GameParameters.Save(fs);
                 fs.Save();
             }
@@ -2232,7 +2232,7 @@ namespace TorraNex.Android_Platform
 
             private bool loadLastGame()
             {
-                CLastGame lastGame = new CLastGame(new CFileSystem("lg.bin", true));
+                CLastGame lastGame = new CLastGame(new CFileSystem(CCommon.LAST_GAME_FILE, true));
                 if (!lastGame.IsGameAbleToBeResumed)
                 {
                     return false;
@@ -2249,14 +2249,14 @@ namespace TorraNex.Android_Platform
 
             private CAppGridStaticstic getGridStatistics(CGameParameters gameParameters)
             {
-                CAppStaticstic app = new CAppStaticstic(new CFileSystem("as.bin", true));
+                CAppStaticstic app = new CAppStaticstic(new CFileSystem(CCommon.APP_STATISTICS_FILE, true));
 
                 return app.GetAppDifficultyStaticstic(gameParameters.Difficulty).GetAppGridStatisctic(gameParameters.XSize, gameParameters.YSize);
             }
 
             private CGameStaticstic getGameHistory(CGameParameters gp)
             {
-                CHistoryManager h = new CHistoryManager(new CFileSystem("gs.bin", true));
+                CHistoryManager h = new CHistoryManager(new CFileSystem(CCommon.GAME_STATISTICS_FILE, true));
 
                 CGameStaticstic gameStatistics = h.GetGameHistory(gp);
                 if (gameStatistics != null)
@@ -2268,7 +2268,7 @@ namespace TorraNex.Android_Platform
 
             private bool IsLoadSeedGame(out int iSeed)
             {
-                CLastGame lastGame = new CLastGame(new CFileSystem("lg.bin", true));
+                CLastGame lastGame = new CLastGame(new CFileSystem(CCommon.LAST_GAME_FILE, true));
                 if (lastGame.IsGameSeed)
                 {
                     iSeed = lastGame.GameSeed;
@@ -2294,7 +2294,7 @@ namespace TorraNex.Android_Platform
 
             public override object DoWork(object Parameter)
             {
-                CAppStaticstic app = new CAppStaticstic(new CFileSystem("as.bin", true));
+                CAppStaticstic app = new CAppStaticstic(new CFileSystem(CCommon.APP_STATISTICS_FILE, true));
                 while (_parent._iReadyCountdown != 0)
                 {
                     CDelay.Sleep();

@@ -366,7 +366,7 @@ namespace TorraNex.Android_Platform
 
 		private void configure()
 		{
-			CGameParameters oGameParameters = new CGameParameters(new CFileSystem("cf.bin", true), false);
+			CGameParameters oGameParameters = new CGameParameters(new CFileSystem(CCommon.CONFIG_FILE, true), false);
 
 			_imgImages.Visibility = ViewStates.Gone;
 			_achAchievements.Visibility = ViewStates.Gone;

@@ -57,7 +57,7 @@ namespace TorraNex.Android_Platform
 				iv.SetHeight(height);
 			}//Using
 
-			CConfiguration oConfig = new CConfiguration(new CFileSystem("cf.bin", true));
+			CConfiguration oConfig = new CConfiguration(new CFileSystem(CCommon.CONFIG_FILE, true));
 
 			using (ImageButton oClose = FindViewById<ImageButton>(Resource.Id.btnBack))
 			{

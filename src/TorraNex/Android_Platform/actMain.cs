@@ -77,7 +77,7 @@ namespace TorraNex.Android_Platform
         {
             //if turned on from history, we fall into menu's loading of last games
             //we dont want this, turn it off in case user saves new game to we do not load old game
-            IFileSystemAgent fs = new CFileSystem("lg.bin", true);
+            IFileSystemAgent fs = new CFileSystem(CCommon.LAST_GAME_FILE, true);
             CLastGame lastGame = new CLastGame(fs) { IsGameAbleToBeResumed = false };
             lastGame.Save();
 
@@ -116,7 +116,7 @@ namespace TorraNex.Android_Platform
             if (bundle == null) 
             {
                
-                IFileSystemAgent fs = new CFileSystem("vr.bin", true);
+                IFileSystemAgent fs = new CFileSystem(CCommon.VERSION_FILE, true);
                 CVersionManager versionData = new CVersionManager(fs);
                 string sNotes = versionData.UpdateVersionData(new CPlatform(), this);
                 versionData.Save(fs);

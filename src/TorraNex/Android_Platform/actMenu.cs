@@ -44,7 +44,7 @@ namespace TorraNex.Android_Platform
          }
 
          //-------------------------------------------------------------------------------
-         var fs = new CFileSystem("cf.bin",true);
+         var fs = new CFileSystem(CCommon.CONFIG_FILE,true);
          var cfg = new CConfiguration(fs);
          _IsSound = cfg.IsSound;
 
@@ -72,7 +72,7 @@ namespace TorraNex.Android_Platform
       
       private void checkAppStatistics()
       {
-         var asFile = new CFileSystem("as.bin",true);
+         var asFile = new CFileSystem(CCommon.APP_STATISTICS_FILE,true);
          _appStatisctic = new CAppStaticstic(asFile);
       }
       
@@ -165,7 +165,7 @@ namespace TorraNex.Android_Platform
       //-------------------------------------------------------------------------------
       private void prepareGameForLaunch()
       {
-         var fs = new CFileSystem("cf.bin",true);
+         var fs = new CFileSystem(CCommon.CONFIG_FILE,true);
          var cfg = new CConfiguration(fs);
 
          if (cfg.IsGameNumber)
@@ -670,7 +670,7 @@ namespace TorraNex.Android_Platform
 
          if (bLaunchGame)
          {
-            var fs = new CFileSystem("cf.bin",true);
+            var fs = new CFileSystem(CCommon.CONFIG_FILE,true);
             var cfg = new CConfiguration(fs);
             var parms = new CGameParameters(fs,_lGameNumber);
 
@@ -696,7 +696,7 @@ namespace TorraNex.Android_Platform
       //-------------------------------------------------------------------------------
       private void _btnStartGame_Click(object sender,EventArgs e)
       {
-         var fs = new CFileSystem("lg.bin",true);
+         var fs = new CFileSystem(CCommon.LAST_GAME_FILE,true);
          _lg = new CLastGame(fs);
 
          if (_lg.IsGameAbleToBeResumed)

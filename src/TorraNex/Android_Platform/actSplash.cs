@@ -148,12 +148,12 @@ namespace TorraNex.Android_Platform
 
         private void loadConfig()
         {
-            CFileSystem fs = new CFileSystem("cf.bin");
+            CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE);
             _config = new CConfiguration(fs);
         }
         private void saveConfig()
         {
-            CFileSystem fs = new CFileSystem("cf.bin");
+            CFileSystem fs = new CFileSystem(CCommon.CONFIG_FILE);
             _config.Save(fs);
             fs.Save();
         }
